@@ -1,0 +1,194 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class G2Animation : MonoBehaviour {
+	public bool onSwitch;
+	public int Switch;
+	public int nstall;
+	public int ostall;
+	public GameObject[] handProp;
+	public GameObject Parent;
+	public GameplayController GameplayController;
+	public Gas Gas;
+	public CarAnimation CarAnimation;
+	
+	public virtual void Start (){
+		Switch = 0;
+		onSwitch = true;
+		//Crew Animations
+		animation["Allrun"].wrapMode = WrapMode.Loop;
+		animation["Allpush"].wrapMode = WrapMode.Loop;
+		animation["G2walk"].wrapMode = WrapMode.Loop;
+		animation["Allwalk"].wrapMode = WrapMode.Loop;
+		animation["G2idle"].wrapMode = WrapMode.Loop;
+		animation["G2carry"].wrapMode = WrapMode.Once;
+		animation["G2grabnew"].wrapMode = WrapMode.Once;
+		animation["G2place"].wrapMode = WrapMode.Once;
+		animation["G2pull1"].wrapMode = WrapMode.Once;
+		animation["G1over"].wrapMode = WrapMode.Once;
+		
+		Parent.animation["g2Step0"].wrapMode = WrapMode.ClampForever;
+		Parent.animation["g2Step1"].wrapMode = WrapMode.ClampForever;
+		Parent.animation["g2Step2"].wrapMode = WrapMode.ClampForever;
+		Parent.animation["g2Step3"].wrapMode = WrapMode.ClampForever;
+		Parent.animation["g2Step4"].wrapMode = WrapMode.ClampForever;
+		
+		handProp[0].renderer.enabled = true;
+		handProp[1].renderer.enabled = true;
+		nstall = 1;
+		ostall = 0;
+	}
+	
+	public virtual void Update (){
+		bool qw = true;
+		if (!CarAnimation.carPitted) {
+			if (CarAnimation.pitStarted) {
+				if (Gas.GasTank == 0) {
+					animation.Play( "G1over" );
+					Parent.animation.Play("g2Step0");
+				}
+				else if (ostall != nstall) {
+					animation.Play( "G2idle" );
+				}
+				else {
+					animation["Allwalk"].speed = ((CarAnimation.pushspeed / 12));
+					animation.Play( "Allwalk" );
+					var nx = ((Parent.transform.position.x - ((CarAnimation.pushspeed * UnityEngine.Time.deltaTime) / 10)));
+					var v = Parent.transform.position;
+					v.x = nx;
+					Parent.transform.position = v;
+				}
+			}
+			else {animation.Play( "G2idle" );}
+		}
+		else if (CarAnimation.carPitted == qw) {
+			if (!CarAnimation.stall) {
+				if (ostall != nstall) {
+					if (Gas.GasTank == 0) {StartCoroutine( part1() );}
+					if (Gas.GasTank == 1) {
+						onSwitch = true;
+						StartCoroutine( part2() );
+					}
+					if (Gas.GasTank == 9) {
+						onSwitch = true;
+					}
+					if (Gas.GasTank == 10) {part3();}
+					if (Gas.GasTank == 11) {
+						onSwitch = true;
+						part4();
+					}
+					if (Gas.GasTank == 19) {
+						onSwitch = true;
+					}
+					if (Gas.GasTank == 20) StartCoroutine( part5() );
+				}
+				else {
+					animation["Allwalk"].speed = ((CarAnimation.pushspeed / 12));
+					animation.Play( "Allwalk" );
+					var njx = ((Parent.transform.position.x - ((CarAnimation.pushspeed * UnityEngine.Time.deltaTime) / 10)));
+					var a = Parent.transform.position;
+					a.x = njx;
+					Parent.transform.position = a;
+				}
+			}
+			else {
+				if (ostall != nstall) {
+					StartCoroutine( stall1() );
+				}
+				else stall2();
+			}
+		}
+	}
+	
+	public virtual IEnumerator stall1 (){
+		handProp[0].renderer.enabled = false;
+		handProp[1].renderer.enabled = false;
+		Parent.animation.Play( "G2Stall1" );
+		animation.Play("Allrun");
+		animation.CrossFade("Allpush",0.5f);
+		yield return new WaitForSeconds(0.5f);
+		ostall = nstall;
+	}
+	
+	public virtual void stall2 (){
+		animation.Play("Allpush");
+		animation["Allpush"].speed = ((CarAnimation.pushspeed / 12));
+		var naxB = ((Parent.transform.position.x - ((CarAnimation.pushspeed * UnityEngine.Time.deltaTime) / 5)));
+		var a = Parent.transform.position;
+		a.x = naxB;
+		Parent.transform.position = a;
+	}
+	
+	public virtual IEnumerator part1 (){
+		bool a = true;
+		if (!onSwitch) {
+			yield break;
+		}
+		if (onSwitch == a) {
+			Parent.animation.Play("g2Step1");
+			animation.Play("G2walk");
+			yield return new WaitForSeconds(Parent.animation["g2Step1"].length);
+			animation.Play("G2place");
+			onSwitch=false;
+		}
+	}
+	
+	public virtual IEnumerator part2 (){
+		bool a = true;
+		if (!onSwitch) {
+			yield break;
+		}
+		if (onSwitch == a) {
+			onSwitch = false;
+			yield return new WaitForSeconds((animation["G2pull1"].length + 0.1f));
+			animation.Play( "G2pull1" );
+			handProp[0].renderer.enabled = false;
+			handProp[1].renderer.enabled = false;
+			
+			Parent.animation.Play("g2Step2");
+			animation.Play("Allrun");
+			yield return new WaitForSeconds(Parent.animation["g2Step2"].length);
+			animation.Play("G2grabnew");
+			yield return new WaitForSeconds(animation["G2grabnew"].length / 2);
+			handProp[0].renderer.enabled = true;
+			handProp[1].renderer.enabled = true;
+			yield return new WaitForSeconds(animation["G2grabnew"].length * 1.5f);
+			Parent.animation.Play("g2Step3");
+			animation.Play("G2walk");
+		}
+	}
+	
+	public virtual void part3 (){
+		bool a = true;
+		if (!onSwitch) return;
+		if (onSwitch == a) {
+			animation.CrossFade("G2place",0.1f);
+			animation.Stop();
+			onSwitch=false;
+		}
+	}
+	
+	public virtual void part4 (){
+		bool a = true;
+		if (!onSwitch) return;
+		if (onSwitch == a) {
+			animation.Play("G2place");
+			onSwitch=false;
+		}
+	}
+	
+	public virtual IEnumerator part5 (){
+		bool a = true;
+		if (!onSwitch) {
+			animation.Play( "G2idle" );
+			yield break;
+		}
+		else if (onSwitch == a) {
+			Parent.animation.Play("g2Step4");
+			animation.Play("G2walk");
+			yield return new WaitForSeconds(Parent.animation["g2Step4"].length);
+			onSwitch = false;
+		}
+	}
+}
