@@ -1015,6 +1015,8 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 	public UnityEngine.GUITexture backgroundImage;
 	public UnityEngine.GUITexture screen1;
 	public UnityEngine.GUITexture screen2;
+	public UnityEngine.GUIText totalRaceTimeText;
+	public UnityEngine.GUIText gcMessageText;
 	public UnityEngine.GUISkin skin;
 	public UnityEngine.Texture[] screen1Texture;
 	public int tutPref;

@@ -37,7 +37,7 @@ public class XAnimation : MonoBehaviour
 	
 	public void Update () {
 		//part of the process
-		part = GameplayController.fwStatus;
+		part = (int)GameplayController.fwStatus;
 		
 		//idle
 		if (part == 0)

@@ -51,7 +51,7 @@ public class ftAnimation : MonoBehaviour
 	
 	public void Update () {
 		//part of the process
-		part = GameplayController.fwStatus;
+		part = (int)GameplayController.fwStatus;
 		
 		//idle
 		if (part <= 1 && !CarAnimation.pitStarted)
