@@ -11,6 +11,7 @@ namespace Player
         static readonly Dictionary<string, Action> setups = new Dictionary<string, Action>
         {
             { "Launch", Launch },
+            { "MainMenu", MainMenu },
         };
 
         public static IEnumerable<string> Names { get { return setups.Keys; } }
