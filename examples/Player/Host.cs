@@ -24,11 +24,16 @@ namespace Player
         /// <summary>The device's documents folder, made when there is none.</summary>
         public static string DocumentsFolder { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Documents"); } }
 
-        /// <summary>Loads a scene and runs its first frame.</summary>
+        /// <summary>Loads a scene and runs its first frame (and that of any scene it loads at once, as Launch does).</summary>
         public void Start(string scene)
         {
             Engine.Load(scene);
-            Frames(1);
+            string level;
+            do
+            {
+                level = Engine.LoadedLevel;
+                Frames(1);
+            } while (level != Engine.LoadedLevel);
         }
 
         public void Frames(int count)
