@@ -18,6 +18,8 @@ namespace Player
             this.output = output;
             Engine.Out = output;
             Engine.SceneLoader = Scenes.Setup;
+            // .NET on Linux takes SpecialFolder.Personal for $HOME/Documents ("" while missing); on the device it is the app's home.
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Environment.GetEnvironmentVariable("HOME"));
             Directory.CreateDirectory(DocumentsFolder);
         }
 

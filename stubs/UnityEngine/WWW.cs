@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Net;
 using System.Net.Http;
 using System.Reflection;
 using System.Text;
@@ -13,7 +14,8 @@ namespace UnityEngine
     /// <summary>Fetches when made; ready when yielded. HttpClient takes the standard http_proxy setting.</summary>
     public class WWW : IDisposable
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+        static HttpClient client;
+        static string clientProxy;
         private byte[] data;
         private string failure;
 
@@ -29,7 +31,7 @@ namespace UnityEngine
                     data = File.ReadAllBytes(Uri.UnescapeDataString(url.Substring("file://".Length)));
                     return;
                 }
-                using (HttpResponseMessage response = client.GetAsync(url).GetAwaiter().GetResult())
+                using (HttpResponseMessage response = Client().GetAsync(url).GetAwaiter().GetResult())
                 {
                     if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
                     else data = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
@@ -39,6 +41,16 @@ namespace UnityEngine
             {
                 failure = e.InnerException != null ? e.Message + " " + e.InnerException.Message : e.Message;
             }
+        }
+
+        /// <summary>A client for http_proxy as it is now: .NET reads it once a process, a test run sets it again.</summary>
+        static HttpClient Client()
+        {
+            string proxy = Environment.GetEnvironmentVariable("http_proxy");
+            if (client != null && proxy == clientProxy) return client;
+            clientProxy = proxy;
+            var handler = new HttpClientHandler { Proxy = string.IsNullOrEmpty(proxy) ? HttpClient.DefaultProxy : new WebProxy(proxy) };
+            return client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(20) };
         }
 
         public string error { get { return failure; } }

@@ -70,6 +70,7 @@ namespace Player
                 control.teamBios[i] = teamNames[i] + " races at every track of the season.";
                 control.teamColor[i] = teamColors[i];
             }
+            for (int i = 6; i < cars; i++) control.teamColor[i] = Color.black; // as the inspector grows an array: opaque (LoadCars sets r, g, b)
             control.isWIP = new bool[10];
             control.teamBioContent = new GUIContent();
             control.loadingScreen = Prefab("LoadingScreen");
