@@ -49,6 +49,7 @@ namespace UnityEngine
             string proxy = Environment.GetEnvironmentVariable("http_proxy");
             if (client != null && proxy == clientProxy) return client;
             clientProxy = proxy;
+            if (client != null) client.Dispose();
             var handler = new HttpClientHandler { Proxy = string.IsNullOrEmpty(proxy) ? HttpClient.DefaultProxy : new WebProxy(proxy) };
             return client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(20) };
         }
