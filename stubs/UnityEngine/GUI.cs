@@ -25,7 +25,6 @@ namespace UnityEngine
 
         static GUISkin current;
         static List<GUIControl> drawing = new List<GUIControl>();
-        static List<Rect> windowsLast = new List<Rect>(), windowsNow = new List<Rect>();
         static Vector2 offset;
         static readonly Stack<(Vector2 offset, Rect clip)> stack = new Stack<(Vector2, Rect)>();
         static Rect clip;
@@ -50,14 +49,12 @@ namespace UnityEngine
         {
             click = null;
             focus = null;
-            windowsLast.Clear();
             Drawn = new List<GUIControl>();
         }
 
         internal static void BeginFrame()
         {
             drawing = new List<GUIControl>();
-            windowsNow = new List<Rect>();
             clickUsed = false;
             EndBehaviour();
         }
@@ -73,7 +70,6 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             Drawn = drawing;
-            windowsLast = windowsNow;
             click = null;
         }
 
@@ -96,9 +92,9 @@ namespace UnityEngine
             if (click == null || clickUsed) return false;
             Vector2 p = click.Value;
             if (!c.rect.Contains(p) || !clip.Contains(p)) return false;
-            if (windowTitle == null)
-                foreach (Rect w in windowsLast)
-                    if (w.Contains(p)) return false;
+            if (windowTitle == null)  // windows take events first: a control drawn in one last frame keeps the click
+                foreach (GUIControl w in Drawn)
+                    if (w.window != null && w.kind != "label" && w.kind != "texture" && w.kind != "window" && w.rect.Contains(p)) return false;
             return true;
         }
 
@@ -136,7 +132,6 @@ namespace UnityEngine
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
         {
             Record("window", clientRect, text, style);
-            windowsNow.Add(new Rect(clientRect.x + offset.x, clientRect.y + offset.y, clientRect.width, clientRect.height));
             string outerTitle = windowTitle;
             Vector2 outer = offset;
             Rect outerClip = clip;
@@ -157,6 +152,8 @@ namespace UnityEngine
 
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
         {
+            scrollPosition = new Vector2(Mathf.Clamp(scrollPosition.x, 0, Mathf.Max(0, viewRect.width - position.width)),
+                Mathf.Clamp(scrollPosition.y, 0, Mathf.Max(0, viewRect.height - position.height)));
             stack.Push((offset, clip));
             clip = new Rect(position.x + offset.x, position.y + offset.y, position.width, position.height);
             offset = new Vector2(offset.x + position.x - scrollPosition.x, offset.y + position.y - scrollPosition.y);

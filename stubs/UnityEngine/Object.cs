@@ -11,7 +11,12 @@ namespace UnityEngine
         private string objectName;
         internal bool destroyed;
 
-        public string name { get { return objectName; } set { objectName = value; } }
+        /// <summary>A component's name is its GameObject's, as in Unity.</summary>
+        public string name
+        {
+            get { return this is Component c && c.gameObject != null ? c.gameObject.name : objectName; }
+            set { if (this is Component c && c.gameObject != null) c.gameObject.name = value; else objectName = value; }
+        }
 
         public static bool operator ==(Object a, Object b)
         {

@@ -12,6 +12,7 @@ namespace Player
         {
             { "Launch", Launch },
             { "MainMenu", MainMenu },
+            { "PaintShop", PaintShop },
         };
 
         public static IEnumerable<string> Names { get { return setups.Keys; } }
