@@ -290,6 +290,32 @@ namespace PitCrewTitans.Tests
         }
 
         [Fact]
+        public void SavedCar_JoinsMyCarsInTheMainMenu()
+        {
+            using var g = Shop();
+            g.Click("CREATE");
+            g.Click("NAME");
+            g.Click("DRIVER NAME");
+            g.Run("type Al Unser");
+            g.Click("APPLY");
+            g.Click("BASE COLOR");
+            Slide(g, 2, 0.25f);
+            g.Click("Apply");
+            g.Click("SAVE");
+            g.Click("SAVE");
+            g.Run("wait 0.5");
+            g.Click("MAIN MENU");
+            g.Run("wait 1");
+            g.Click("My Cars");
+            g.Run("wait 1");
+            g.Click("arrowLeft");
+            g.Run("wait 1");
+            Assert.Equal(new[] { "Al Unser", "#0" }, GUI.Drawn.Where(c => c.kind == "label").Take(2).Select(c => c.text));
+            Assert.Equal(new Color(0.5f, 0.5f, 0.25f, 1), Game.Find<IRmenuControl>().skin.customStyles[4].normal.textColor);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void EditSavedCar_BringsBackItsSettingsAndLayers()
         {
             using var g = Shop();
