@@ -152,17 +152,21 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Running()) Send(mb, name, arg);
         }
 
-        /// <summary>Runs one frame: Start, FixedUpdate and triggers, Update, coroutines, LateUpdate, OnGUI.</summary>
+        /// <summary>Runs one frame: Start (also of objects made by other Starts), FixedUpdate and triggers, Update, coroutines, LateUpdate, OnGUI.</summary>
         public static void Frame()
         {
             FrameCount++;
             Time.Advance();
-            foreach (MonoBehaviour mb in Running())
-                if (!mb.started)
-                {
-                    mb.started = true;
-                    Send(mb, "Start");
-                }
+            for (bool more = true; more; )
+            {
+                more = false;
+                foreach (MonoBehaviour mb in Running())
+                    if (!mb.started)
+                    {
+                        mb.started = more = true;
+                        Send(mb, "Start");
+                    }
+            }
             Broadcast("FixedUpdate");
             Triggers();
             Broadcast("Update");

@@ -11,6 +11,8 @@ namespace Player
         static readonly Dictionary<string, Action> setups = new Dictionary<string, Action>
         {
             { "Launch", Launch },
+            { "Level_Arcade", Level_Arcade },
+            { "RoundEnd", RoundEnd },
         };
 
         public static IEnumerable<string> Names { get { return setups.Keys; } }
