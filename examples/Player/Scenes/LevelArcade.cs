@@ -236,6 +236,7 @@ namespace Player
                 e.carParts = new[] { body };
                 e.truckParts = new[] { truck };
                 e.wheels = Props("CarWheel", e.transform, 4, false);
+                e.animation["RaceBy"].length = e.animation["DriveBy"].length = 2;
                 e.eCarInt = i + 1;
                 e.raceWaitTime = 2 + 3 * i;
                 e.GameplayController = gc;
@@ -261,7 +262,7 @@ namespace Player
             var marks = new[] { gas.gameObject, jack.jackHandle, wRag.icon, ti.nuts[0], ti.nuts[1], ti.nuts[2], ti.nuts[3], ti.nuts[4], null };
             foreach (GameObject handle in marks)
             {
-                var ind = Obj<Indicators>(handle == null ? "ClockIndicator" : handle.name + "Indicator");
+                var ind = Obj<Indicators>(handle == null ? "ClockIndicator" : handle.name + "Indicator", 0, 0, 0, handle == null ? null : handle.transform);
                 if (handle == null) ind.gameObject.AddComponent<GUITexture>();
                 else ind.gameObject.AddComponent<Renderer>();
                 ind.isClock = handle == null;
