@@ -18,17 +18,24 @@ namespace Player
             this.output = output;
             Engine.Out = output;
             Engine.SceneLoader = Scenes.Setup;
+            // .NET on Linux takes SpecialFolder.Personal for $HOME/Documents ("" while missing); on the device it is the app's home.
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Environment.GetEnvironmentVariable("HOME"));
             Directory.CreateDirectory(DocumentsFolder);
         }
 
         /// <summary>The device's documents folder, made when there is none.</summary>
         public static string DocumentsFolder { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Documents"); } }
 
-        /// <summary>Loads a scene and runs its first frame.</summary>
+        /// <summary>Loads a scene and runs its first frame (and that of any scene it loads at once, as Launch does).</summary>
         public void Start(string scene)
         {
             Engine.Load(scene);
-            Frames(1);
+            string level;
+            do
+            {
+                level = Engine.LoadedLevel;
+                Frames(1);
+            } while (level != Engine.LoadedLevel);
         }
 
         public void Frames(int count)

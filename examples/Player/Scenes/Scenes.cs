@@ -11,7 +11,9 @@ namespace Player
         static readonly Dictionary<string, Action> setups = new Dictionary<string, Action>
         {
             { "Launch", Launch },
+            { "MainMenu", MainMenu },
             { "Level_Arcade", Level_Arcade },
+            { "PaintShop", PaintShop },
             { "RoundEnd", RoundEnd },
         };
 
