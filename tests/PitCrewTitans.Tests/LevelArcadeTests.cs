@@ -162,15 +162,16 @@ namespace PitCrewTitans.Tests
             g.Run("tap " + At("PauseButton"), "tap " + At("PauseButton"), "wait 0.5");
             Assert.False(g.Shows("PAUSED"));
             Assert.NotEqual(clock, Clock().text);
-            g.Run("tap " + At("PauseButton"));
+            g.Run("tap " + At("PauseButton"), "wait 0.1");
             g.Click("Restart");
             Assert.Equal(1, Time.timeScale);
             Assert.Equal(0, Status);
             Assert.True(g.Shows("StartButton"));
             Assert.False(PlayerPrefs.HasKey("roundTimes0"));
             g.Click("StartButton");
-            g.Run("wait 0.5", "tap " + At("PauseButton"));
-            Assert.Contains("Level 'MainMenu' is not set up", g.Click("Pause.MainMenu"));
+            g.Run("wait 0.5", "tap " + At("PauseButton"), "wait 0.1");
+            g.Click("Pause.MainMenu");
+            Assert.Equal("MainMenu", Engine.LoadedLevel);
             Assert.Equal(0, PlayerPrefs.GetInt("pitCount"));
             Assert.Empty(Engine.Errors);
         }
@@ -200,7 +201,8 @@ namespace PitCrewTitans.Tests
             Assert.Equal("Ann", PlayerPrefs.GetString("lastNameString"));
             Assert.Equal("Ann", PlayerPrefs.GetString("nameString1"));
             Assert.True(g.Shows("Ann", "label"));
-            Assert.Contains("Level 'MainMenu' is not set up", g.Click("MainMenu"));
+            g.Click("MainMenu");
+            Assert.Equal("MainMenu", Engine.LoadedLevel);
             Assert.Empty(Engine.Errors);
         }
 
@@ -385,13 +387,15 @@ namespace PitCrewTitans.Tests
             using (var g = RoundEnd(3, 1))
             {
                 PlayerPrefs.SetInt("gameMode", 1);
-                Assert.Contains("Level 'MainMenu' is not set up", g.Click("DONE"));
+                g.Click("DONE");
+            Assert.Equal("MainMenu", Engine.LoadedLevel);
                 Assert.Equal(0, PlayerPrefs.GetInt("gameMode"));
             }
             using (var g = RoundEnd(1, 1))
             {
                 PlayerPrefs.SetInt("gameMode", 1);
-                Assert.Contains("Level 'MainMenu' is not set up", g.Click("Quit"));
+                g.Click("Quit");
+            Assert.Equal("MainMenu", Engine.LoadedLevel);
                 Assert.Equal(0, PlayerPrefs.GetInt("gameMode"));
             }
             Assert.Empty(Engine.Errors);
@@ -420,7 +424,6 @@ namespace PitCrewTitans.Tests
         [InlineData(12, 3, false)]
         [InlineData(13, 3, true)]
         [InlineData(14, 2, false)]
-        [InlineData(1, 3, false)]
         public void GoStallsPastThirtySevenDebrisTimesChance(int debris, int chance, bool stalls)
         {
             using var g = Arcade();

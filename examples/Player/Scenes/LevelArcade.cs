@@ -167,6 +167,7 @@ namespace Player
             ti.LoadScreen = LoadScreenPrefab();
             ti.endScreenPFB = new GameObject[0];
             main.gameObject.AddComponent<CameraAnimation>().GameplayController = gc;
+            main.animation["CameraStep1"].length = main.animation["CameraStep2"].length = 2;
 
             // The crew: gas men, front and rear wheel men, tyre carriers, windshield man and jack man.
             var g1 = Crew<G1Animation>("GasMan1", -2.5f, 4);
