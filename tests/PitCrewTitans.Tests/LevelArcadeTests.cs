@@ -231,6 +231,10 @@ namespace PitCrewTitans.Tests
             Assert.False(PlayerPrefs.HasKey("ftime0"));
             g.Click("Continue");
             Assert.True(g.Shows("EnterName") && g.Shows("3 Pit Race", "label"));
+            g.Click("PlayAgain");
+            Assert.Equal(0, PlayerPrefs.GetInt("pitCount"));
+            Assert.False(PlayerPrefs.HasKey("roundTimes0") || PlayerPrefs.HasKey("roundTimes_S2"));
+            Assert.True(g.Shows("StartButton"));
             Assert.Empty(Engine.Errors);
         }
 
