@@ -12,7 +12,9 @@ namespace Player
         {
             { "Launch", Launch },
             { "MainMenu", MainMenu },
+            { "Level_Arcade", Level_Arcade },
             { "PaintShop", PaintShop },
+            { "RoundEnd", RoundEnd },
         };
 
         public static IEnumerable<string> Names { get { return setups.Keys; } }
