@@ -326,14 +326,6 @@ namespace Player
             r.LoadScreen = LoadScreenPrefab();
         }
 
-        static GameObject LoadScreenPrefab()
-        {
-            GameObject p = Prefab("LoadScreen");
-            p.AddComponent<GUITexture>().texture = Art("Loading");
-            p.AddComponent<LoadScreen>();
-            return p;
-        }
-
         /// <summary>An object with a renderer (listed by `show` while it is on).</summary>
         static GameObject Rend(string name, float x, float y, Transform parent = null, string tag = null)
         {

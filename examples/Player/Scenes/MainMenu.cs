@@ -73,10 +73,7 @@ namespace Player
             for (int i = 6; i < cars; i++) control.teamColor[i] = Color.black; // as the inspector grows an array: opaque (LoadCars sets r, g, b)
             control.isWIP = new bool[10];
             control.teamBioContent = new GUIContent();
-            control.loadingScreen = Prefab("LoadingScreen");
-            control.loadingScreen.transform.position = new Vector3(0.5f, 0.5f, 2);
-            control.loadingScreen.AddComponent<GUITexture>().texture = Art("loadingScreen");
-            control.loadingScreen.AddComponent<LoadScreen>();
+            control.loadingScreen = LoadScreenPrefab();
             control.logoTexture = Art("logo");
             control.fiftyTexture = Art("fifty");
             control.irrTexture = Art("irr");

@@ -87,8 +87,7 @@ namespace Player
             menus.pRect = new Rect[3];
             menus.checkRect = new Rect[2];
             menus.titlePlane = Picture("Title", 0, 0, new Rect(0, 0, 400, 160));
-            menus.LoadScreen = Prefab("LoadScreen");
-            menus.LoadScreen.AddComponent<GUITexture>().texture = Art("LoadScreen");
+            menus.LoadScreen = LoadScreenPrefab();
             menus.tipString = new[]
             {
                 "Drag the car to turn it and tilt the view.",

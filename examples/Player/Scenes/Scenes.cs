@@ -111,6 +111,15 @@ namespace Player
             return c;
         }
 
+        /// <summary>The loading screen that the scripts instantiate before a LoadLevel.</summary>
+        static GameObject LoadScreenPrefab()
+        {
+            GameObject p = Prefab("LoadScreen");
+            p.AddComponent<GUITexture>().texture = Art("Loading");
+            p.AddComponent<LoadScreen>();
+            return p;
+        }
+
         /// <summary>An object kept out of the scene, for the scripts to instantiate.</summary>
         static GameObject Prefab(string name)
         {
