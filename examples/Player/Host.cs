@@ -142,7 +142,8 @@ namespace Player
                     output.WriteLine("  guitexture " + go.name + (g.texture == null ? "" : " [" + g.texture.name + "]") + " at " + Point(g.ScreenPoint()) + " inset " + g.pixelInset);
                 Renderer r = go.GetComponent<Renderer>();
                 if (r != null && r.enabled && view != null)
-                    output.WriteLine("  object " + go.name + (go.tag == "Untagged" ? "" : " (" + go.tag + ")") + " at " + Point(view.WorldToScreenPoint(go.transform.position)));
+                    output.WriteLine("  object " + go.name + (go.tag == "Untagged" ? "" : " (" + go.tag + ")") + (r.sharedMaterial.mainTexture == null ? "" : " [" + r.sharedMaterial.mainTexture.name + "]")
+                        + " at " + Point(view.WorldToScreenPoint(go.transform.position)));
             }
         }
 

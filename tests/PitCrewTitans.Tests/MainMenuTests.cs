@@ -71,6 +71,37 @@ namespace PitCrewTitans.Tests
         }
 
         [Fact]
+        public void RaceMenu_TheCarAndCrewChosenInMyCarsAreTheOnesInThePit()
+        {
+            using var g = Menu(() =>
+            {
+                PlayerPrefs.SetInt("carSelected", 1);
+                PlayerPrefs.SetInt("userCar_0_isWIP", 1);
+                PlayerPrefs.SetInt("UpdatedCrewTexture_0", 1);
+                foreach (string file in new[] { "userCar_Complete_0.png", "userCrew_Complete_0.png" })
+                    System.IO.File.WriteAllBytes(System.IO.Path.Combine(Player.Host.DocumentsFolder, file), new Texture2D(4, 4).EncodeToPNG());
+            });
+            string Race(string arrow, int times)
+            {
+                g.Click("My Cars");
+                g.Run("wait 1");
+                for (int i = 0; i < times; i++) { g.Click(arrow); g.Run("wait 1"); }
+                g.Click("race");
+                g.Run("wait 1");
+                g.Click("menuSkin.style3");
+                Assert.Equal("Level_Arcade", Engine.LoadedLevel);
+                return g.Run("wait 1", "show");
+            }
+            string pit = Race("arrowLeft", 1); // from the first team onto the custom car
+            Assert.Contains("object Car (Car) [userCar_Complete_0]", pit);
+            Assert.Contains("object JackMan [userCrew_Complete_0]", pit);
+            g.Start("MainMenu");
+            pit = Race("arrowRight", 3); // from the custom car round to the third team
+            Assert.Contains("object Car (Car) [teamCar2]", pit);
+            Assert.Contains("object GasMan1 [teamCrew2]", pit);
+        }
+
+        [Fact]
         public void MyCars_ArrowsAndSwipesSwitchAndWrapOverTheCars()
         {
             using var g = Menu(() => PlayerPrefs.SetInt("carSelected", 1));

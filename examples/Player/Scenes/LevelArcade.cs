@@ -26,7 +26,7 @@ namespace Player
 
             // The car: body, wheels old and new, chassis sound, tyre smoke, stall sign and push pads.
             var car = Obj<CarAnimation>("Car", 0, 0.2f, 0, Obj("CarParent").transform, "Car");
-            car.gameObject.AddComponent<Renderer>();
+            car.gameObject.AddComponent<Renderer>().sharedMaterial = carAsset;
             car.animation["Car Animation"].length = 3;
             foreach (string clip in new[] { "Car_OUT Animation", "Car_Jack_R", "Car_Jack_L", "Car_Jack_Down" }) car.animation[clip].length = 1;
             GameObject[] wheels = Props("Wheel", car.transform, 4), fresh = Props("NewWheel", car.transform, 4);
@@ -42,7 +42,7 @@ namespace Player
             car.setWheels = new[] { wheels[2].transform, wheels[3].transform };
             car.carParts = car.truckParts = new MeshRenderer[0];
             car.driver = Obj("Driver", 0, 0, 0, car.transform).transform;
-            car.crewMaterial = Mat("Crew");
+            car.crewMaterial = crewAsset;
             car.meanTexture = car.meanCrewTexture = Art("Mean");
             car.cam = ui;
             car.carParent = car.transform.parent.gameObject;
@@ -350,6 +350,7 @@ namespace Player
         {
             GameObject path = Obj(name + "Path", x, -2);
             T c = Obj<T>(name, 0, 0, 0, path.transform);
+            c.gameObject.AddComponent<Renderer>().sharedMaterial = crewAsset;
             GameObject[] hands = Props(name + "Prop", c.transform, props);
             foreach (var field in typeof(T).GetFields())
             {

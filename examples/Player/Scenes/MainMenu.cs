@@ -45,6 +45,7 @@ namespace Player
             control.carCamera.enabled = false;
             control.carsParent = Obj("Cars", 0.3f, 0, 0).transform;
             control.carsMaterials = Mats("carMaterial", 4);
+            control.carsMaterials[0] = carAsset;
             control.menuCars = new GameObject[4];
             for (int i = 0; i < 4; i++)
             {
@@ -52,7 +53,7 @@ namespace Player
                 control.menuCars[i].renderer.material = control.carsMaterials[i];
             }
             control.carMaterial = control.carsMaterials[0];
-            control.crewMaterial = Mat("crewMaterial");
+            control.crewMaterial = crewAsset;
             control.defaultCrewTexture = Art("defaultCrew");
             control.irCarTexture = new Texture[cars];
             control.irCrewTexture = new Texture[cars];

@@ -17,6 +17,10 @@ namespace Player
             { "RoundEnd", RoundEnd },
         };
 
+        /// <summary>Material assets that more than one scene uses: as in Unity, the same objects in every scene of the run,
+        /// so a texture the main menu sets on them is still there in the pit.</summary>
+        static readonly Material carAsset = Mat("carMaterial0"), crewAsset = Mat("crewMaterial");
+
         public static IEnumerable<string> Names { get { return setups.Keys; } }
 
         public static bool Has(string scene) { return setups.ContainsKey(scene); }
