@@ -81,11 +81,11 @@ public class G1Animation : MonoBehaviour {
 				if (ostall != nstall) {
 					if (part == 0) StartCoroutine( part1() );
 					if (part == 1) {
-						onSwitch=true;
+						if (part > oldPart) onSwitch=true;
 						StartCoroutine( part2() );
 					}
 					if (part == 10) {
-						onSwitch = true;
+						if (part > oldPart) onSwitch = true;
 						StartCoroutine( part3() );
 					}
 					if (part == 19) {
@@ -156,6 +156,7 @@ public class G1Animation : MonoBehaviour {
 		if (!onSwitch) yield break;
 		if (onSwitch == a) {
 			onSwitch = false;
+			oldPart = part;
 			animation.Play( "G1take" );
 			animation.CrossFade( "G1hold",0.2f );
 			yield return new WaitForSeconds((animation["G1hold"].length + 0.5f));
@@ -171,6 +172,7 @@ public class G1Animation : MonoBehaviour {
 		if (!onSwitch) yield break;
 		if (onSwitch == a) {
 			onSwitch = false;
+			oldPart = part;
 			animation.Play( "G1switch" );
 			yield return new WaitForSeconds((animation["G1switch"].length / 3));
 			handProp[0].renderer.enabled = false;

@@ -66,7 +66,7 @@ public class GUIdrag : MonoBehaviour {
 		icon.transform.position = icoPos;
 	}
 	
-	public virtual void FixedUpdate (){
+	public virtual void Update (){
 		if (RestartButton.paused != true){
 			if (iconIdent <= GameplayController.fwStatus && CarAnimation.carPitted == true)
 			{if (CarAnimation.stall != true) canSelect = true;}

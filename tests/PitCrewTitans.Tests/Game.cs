@@ -25,6 +25,8 @@ namespace PitCrewTitans.Tests
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Application.OpenedURLs.Clear();
             Time.timeScale = 1;
+            Screen.width = 960;
+            Screen.height = 640;
             Engine.Errors.Clear();
             UnityEngine.Random.InitState(1);
             Host = new Host(Out);

@@ -298,8 +298,9 @@ namespace PitCrewTitans.Tests
             Assert.Contains("Xwipe", clips["WindshieldMan"]);
             Assert.Contains("PullTire", clips["FrontWheelMan"]);
             Assert.Contains("PullTire", clips["RearWheelMan"]);
-            Assert.Contains("FTplaceTire", clips["FrontTyreMan"]);
-            Assert.Contains("FTplaceTire", clips["RearTyreMan"]);
+            Assert.Equal(2, clips["FrontTyreMan"].Count(c => c == "FTplaceTire")); // one tyre a side, each placed once
+            Assert.Equal(2, clips["RearTyreMan"].Count(c => c == "FTplaceTire"));
+            Assert.Equal(1, clips["GasMan1"].Count(c => c == "G1take"));
             Assert.Contains("RaceBy", clips["PassingCar1"]);
             Assert.Contains("DriveBy", clips["PassingCar3"]);
             Assert.Empty(Engine.Errors);
@@ -355,9 +356,10 @@ namespace PitCrewTitans.Tests
             Assert.Equal(10, PlayerPrefs.GetFloat("ftimeThree Pits0"));
         }
 
-        static Game RoundEnd(int roundIndex, int playerIndex)
+        static Game RoundEnd(int roundIndex, int playerIndex, int width = 960)
         {
             var g = new Game();
+            Screen.width = width;
             PlayerPrefs.SetInt("roundIndex", roundIndex);
             PlayerPrefs.SetInt("roundCount", 3);
             PlayerPrefs.SetInt("playerCount", 2);
@@ -383,7 +385,7 @@ namespace PitCrewTitans.Tests
                 Assert.Equal(3, PlayerPrefs.GetInt("roundIndex"));
                 Assert.Equal(0, PlayerPrefs.GetInt("playerIndex"));
             }
-            using (var g = RoundEnd(1, 0))
+            using (var g = RoundEnd(1, 0, 1136))
             {
                 g.Click("NEXT");
                 Assert.Equal(1, PlayerPrefs.GetInt("playerIndex"));
@@ -563,21 +565,47 @@ namespace PitCrewTitans.Tests
         }
 
         [Fact]
-        public void FullBoardOfFasterTimesLeavesNoPlace()
+        public void FullBoardOfFasterTimesLeavesNoPlace_NoNameToEnter_AndScrollsToTheLastRow()
         {
             using var g = new Game();
             for (int i = 0; i < 25; i++) PlayerPrefs.SetFloat("ftime" + i, i + 1);
+            PlayerPrefs.SetInt("pitTotal", 1);
             g.Start("Level_Arcade");
+            Pit(g);
             ModalWindowControl m = Game.Find<ModalWindowControl>();
-            m.getOldRecords(30, "");
             Assert.Equal(100, m.myRank);
             Assert.Equal(25, PlayerPrefs.GetFloat("ftime24"));
+            Assert.False(g.Shows("EnterName"));
+            GUIControl first = g.Control("1:", "label");
+            g.Run("drag 200 300 200 560", "wait 1", "drag 200 300 200 560", "wait 1");
+            Assert.InRange(g.Control("25:", "label").rect.y, first.rect.y, first.rect.y + 320);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void DirtAndDebrisTiltThirtyFiveDegrees()
+        {
+            using var g = Arcade();
+            foreach (Component c in new Component[] { Game.Find<Dirt>(), Game.Find<Debris>() })
+                Assert.Equal(325, c.transform.localRotation.eulerAngles.x, 1);
+        }
+
+        [Fact]
+        public void StopTimerStopsAStartedClock()
+        {
+            using var g = Arcade();
+            PitTimer t = Game.Find<PitTimer>();
+            t.startTimer();
+            t.stopTimer();
+            Assert.False(t.timerState);
         }
 
         [Theory]
         [InlineData(new[] { 20f, 23f, 0f, 0f }, 2, "0:21:500")]
         [InlineData(new[] { 20f, 22f, 24f, 26f }, 4, "0:23:000")]
         [InlineData(new[] { 0f, 0f, 0f, 0f }, 1, "")]
+        [InlineData(new[] { 30.5f, 0f, 0f, 0f }, 2, "0:30:500")]
+        [InlineData(new[] { 20f, 20f, 20f, 20f, 25f }, 5, "0:21:000")]
         public void RoundAverageIsTheSumOverTheRoundsPlayed(float[] times, int rounds, string text)
         {
             using var g = new Game().Start("RoundEnd");

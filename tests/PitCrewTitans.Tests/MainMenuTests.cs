@@ -118,6 +118,10 @@ namespace PitCrewTitans.Tests
             g.Run("wait 1");
             Assert.Equal("Thunder Bay", Label(0));
             Assert.Equal(5, PlayerPrefs.GetInt("carIndex"));
+            g.Start("MainMenu").Run("wait 1");
+            g.Click("My Cars");
+            g.Run("wait 1");
+            Assert.Equal("Thunder Bay", Label(0)); // the next launch opens on the car last chosen
             g.Run("drag 500 400 800 400", "wait 1");
             Assert.Equal("Falcon Racing", Label(0));
         }
@@ -258,10 +262,11 @@ namespace PitCrewTitans.Tests
             Assert.False(g.Shows("YES"));
         }
 
-        static Game Prompting(bool network = true)
+        static Game Prompting(bool network = true, int width = 960)
         {
             return Menu(() =>
             {
+                Screen.width = width;
                 PlayerPrefs.SetInt("launchCount", 7);
                 PlayerPrefs.SetInt("promptDay", Today);
                 PlayerPrefs.SetString("loadSheet_0", "builtIn");
@@ -302,6 +307,15 @@ namespace PitCrewTitans.Tests
                 Assert.Equal(0, PlayerPrefs.GetInt("promptDay"));
                 Assert.Empty(Application.OpenedURLs);
             }
+        }
+
+        [Fact]
+        public void RatingPrompt_ShowsOnAScreenWidthItHasNoSkinFor()
+        {
+            using var g = Prompting(width: 1136);
+            g.Click("YES");
+            Assert.Equal(1, PlayerPrefs.GetInt("hasRated"));
+            Assert.Empty(Engine.Errors);
         }
 
         [Fact]

@@ -161,6 +161,7 @@ namespace PitCrewTitans.Tests
             Assert.Equal("Driver", cn.nameText.text);
             Assert.Equal(Color.gray, cn.crewMaterials[0].color);
             g.Click("NAME");
+            Assert.Equal("Driver", cn.nameText.text);
             g.Click("DRIVER NAME");
             g.Run("type Al Unser");
             g.Click("NAME COLOR");
@@ -245,6 +246,7 @@ namespace PitCrewTitans.Tests
             Assert.Equal(string.Empty, text.myText);
             g.Click("EDIT TEXT");
             g.Run("type Speedster Racing", "wait 0.1");
+            Assert.False(Game.Find<PScamControl>().keylocked);
             g.Click("DONE");
             Assert.True(g.Shows("1\nSpeedste..."));
             Assert.Equal("Speedster Racing", text.myTextMesh.text);
@@ -433,6 +435,8 @@ namespace PitCrewTitans.Tests
             Assert.Equal(80, cam.camTarget.x);
             g.Run("drag 480 600 100 600");
             Assert.Equal(70, cam.carTarget.y, 1);
+            g.Run("drag 500 300 400 600"); // leaves the area after 8 of its 10 steps: only those turn the car
+            Assert.Equal(150, cam.carTarget.y, 1);
             g.Click("Disable\nAuto\nZoom");
             Assert.False(PlayerPrefs.HasKey("AutoZoom") || cam.zoomEnabled);
             g.Click("Enable\nAuto\nZoom");
@@ -443,6 +447,20 @@ namespace PitCrewTitans.Tests
             Vector3 p = cam.camTransform.position;
             Assert.Equal((2.6f, -1.13f, -6.69f), ((float)Math.Round(p.x, 2), (float)Math.Round(p.y, 2), (float)Math.Round(p.z, 2)));
             Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void Sponsors_PreviewShowsTheSavedScheme_CopyTakesTheFirstEmptySlot()
+        {
+            using var g = Shop(() => PlayerPrefs.SetString("scheme_0_name", "Red"));
+            Png(Path.Combine(g.Documents, "sponsorScheme_Red.png"));
+            SponsorsMenu s = Game.Find<SponsorsMenu>();
+            s.GetSchemeNames();
+            g.Run("wait 0.1");
+            Assert.True(s.schemePlane.renderer.enabled);
+            s.CopyScheme();
+            Assert.Equal("Red Copy", PlayerPrefs.GetString("scheme_1_name"));
+            Assert.False(PlayerPrefs.HasKey("scheme_2_name"));
         }
 
         [Fact]

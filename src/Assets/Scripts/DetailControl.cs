@@ -520,6 +520,8 @@ public class DetailControl : MonoBehaviour
 					
 					if(this.keyboard.done)
 					{
+						this.PScamControl.boundRect = this.PScamControl.bRect[1];
+						this.PScamControl.keylocked = false;
 						this.keyboard = null;
 											
 						if(this.ProfanityCheck.CheckString(this.LayerControl.myText))

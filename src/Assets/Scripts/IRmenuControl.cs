@@ -188,11 +188,11 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 	
 	public virtual  void Start()
 	{
+		this.carIndex = UnityEngine.PlayerPrefs.GetInt("carIndex");
 		GetCarVolume();
 		this.standingsOBJ.active = false;
 		SetScreen();
 		this.carSelected = UnityEngine.PlayerPrefs.HasKey("carSelected");
-		this.carIndex = UnityEngine.PlayerPrefs.GetInt("carIndex");
 		this.pitTotal = UnityEngine.Mathf.Max(1, UnityEngine.PlayerPrefs.GetInt("pitTotal"));
 		UnityEngine.PlayerPrefs.SetInt("pitTotal", this.pitTotal);
 		GetOptions();

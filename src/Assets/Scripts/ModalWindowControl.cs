@@ -284,7 +284,7 @@ public class ModalWindowControl : UnityEngine.MonoBehaviour{
 					skin.customStyles[7].normal.textColor = UnityEngine.Color.white;
 					skin.customStyles[8].normal.textColor = UnityEngine.Color.white;
 					UnityEngine.GUI.EndScrollView();
-					if (!(nameEntered)) {
+					if ((!(nameEntered) && (myRank != 100))) {
 						if ((keyboard == null)) {
 							keyboardUP = false;
 							skin.customStyles[5].normal.background = ((UnityEngine.Texture2D)(enterNameTexture));
@@ -452,6 +452,7 @@ public class ModalWindowControl : UnityEngine.MonoBehaviour{
 
 	public virtual void getOldRecords(float checkTime, string checkTime_S){
 		bool emptyBoard = false;
+		timesCount = oldRecords.Length;
 		for (int i = 0; (i < oldRecords.Length); i ++) {
 			oldRecords[i] = UnityEngine.PlayerPrefs.GetFloat((((modeString + "ftime") + i)));
 			nameString[i] = UnityEngine.PlayerPrefs.GetString((((modeString + "nameString") + i)));

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Linq;
 
 [System.Serializable]
 public class RoundEndScreen : MonoBehaviour
@@ -88,15 +89,15 @@ public class RoundEndScreen : MonoBehaviour
 		}
 		
 		//***960
-		if (Screen.width == 960)
+		else if (Screen.width == 960)
 		{
 			bWidth = 120;
 			skin = mySkin[1];
 			winRect = new Rect(bWidth/2, bWidth/2, bWidth * 7, bWidth * 4.5f);
 		}
 		
-		//***1024
-		if (Screen.width == 1024)
+		//***1024 and other widths
+		else
 		{
 			bWidth = 128;
 			skin = mySkin[2];
@@ -195,15 +196,15 @@ public class RoundEndScreen : MonoBehaviour
 		string str_out = "";
 		
 		if (pID == 0)
-			pAve[pID] = (p1time[0] + p1time[1] + p1time[2] + p1time[3])/roundIndex;
+			pAve[pID] = p1time.Where(t => t > 0).DefaultIfEmpty().Average();
 		else if (pID == 1)
-			pAve[pID] = (p2time[0] + p2time[1] + p2time[2] + p2time[3])/roundIndex;
+			pAve[pID] = p2time.Where(t => t > 0).DefaultIfEmpty().Average();
 		else if (pID == 2)
-			pAve[pID] = (p3time[0] + p3time[1] + p3time[2] + p3time[3])/roundIndex;
+			pAve[pID] = p3time.Where(t => t > 0).DefaultIfEmpty().Average();
 		else if (pID == 3)
-			pAve[pID] = (p4time[0] + p4time[1] + p4time[2] + p4time[3])/roundIndex;
+			pAve[pID] = p4time.Where(t => t > 0).DefaultIfEmpty().Average();
 		else if (pID == 4)
-			pAve[pID] = (p5time[0] + p5time[1] + p5time[2] + p5time[3])/roundIndex;
+			pAve[pID] = p5time.Where(t => t > 0).DefaultIfEmpty().Average();
 			
 		if (pAve[pID] > 0)
 			str_out = outReadableTime(pAve[pID]);

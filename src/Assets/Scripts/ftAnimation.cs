@@ -67,7 +67,7 @@ public class ftAnimation : MonoBehaviour
 			//part3 - repeatable
 			if (part == 3)
 				{
-				onSwitch = true;
+				if (part > oldPart) onSwitch = true;
 				StartCoroutine(part3());
 				}	
 				
@@ -83,7 +83,7 @@ public class ftAnimation : MonoBehaviour
 			//part 8 - second throw
 			if (part == 8)
 				{
-				onSwitch = true;
+				if (part > oldPart) onSwitch = true;
 				StartCoroutine(part8());
 				}
 			
@@ -158,6 +158,7 @@ public class ftAnimation : MonoBehaviour
 		if (onSwitch == true)
 			{
 			onSwitch = false;
+			oldPart = part;
 			//ease into placetire
 			yield return new WaitForSeconds(0.8f);
 			animation.Play("FTplaceTire");
@@ -215,6 +216,8 @@ public class ftAnimation : MonoBehaviour
 		//first time pressing play - play the sequence!
 		else if (onSwitch == true)
 			{
+			onSwitch = false;
+			oldPart = part;
 			
 			//ease into placetire
 			yield return new WaitForSeconds(0.8f);
@@ -230,7 +233,6 @@ public class ftAnimation : MonoBehaviour
 			yield return new WaitForSeconds(Parent.animation["ftStep5"].length);
 			animation.CrossFade("FTwipeGrill", 0.5f);
 			
-			onSwitch = false;
 			oldPart = 11;
 			}
 	}

@@ -111,6 +111,7 @@ public class SponsorsMenu : MonoBehaviour
                 imageToLoadPath.LoadImageIntoTexture(tex);
 
                 scheme = tex;
+                schemePlane.renderer.enabled = true;
                 imageToLoadPath.Dispose();
                 imageToLoadPath = null;
             }
@@ -140,7 +141,10 @@ public class SponsorsMenu : MonoBehaviour
         for (int s = 0; s < schemeName.Length; s++)
         {
             if (!PlayerPrefs.HasKey("scheme_" + s + "_name"))
+            {
                 PlayerPrefs.SetString("scheme_" + s + "_name", schemeName[schemeIndex] + " Copy");
+                break;
+            }
         }
         GetSchemeNames();
     }

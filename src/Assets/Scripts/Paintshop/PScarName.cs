@@ -347,6 +347,7 @@ public class PScarName : MonoBehaviour {
 				{
 					SoundControl.PlaySound(1);
 					
+					nameString = stringRevert;
 					nameDisplayString = stringRevert;
 					nameColor = colorRevert;
 				    nameMaterial.color = nameColor;

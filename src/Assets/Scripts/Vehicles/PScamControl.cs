@@ -106,6 +106,8 @@ public class PScamControl : MonoBehaviour {
 				if (boundRect.Contains(touch.position) && selected == true){
 						deltaTouch = touch.position - lastTouch;
 				}
+				else
+					deltaTouch = Vector2.zero;
 			}
 		}
 		

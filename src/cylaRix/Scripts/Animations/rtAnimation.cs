@@ -69,7 +69,7 @@ public class rtAnimation : MonoBehaviour
 				StartCoroutine (part1());
 			if(part==3)
 			{
-				onSwitch = true;
+				if(part>oldPart) onSwitch = true;
 				StartCoroutine (part3());
 			}
 			if(part==7)
@@ -81,7 +81,7 @@ public class rtAnimation : MonoBehaviour
 			}
 			if(part==8)
 			{
-				onSwitch = true;
+				if(part>oldPart) onSwitch = true;
 				StartCoroutine (part8());
 			}
 		}
@@ -115,6 +115,7 @@ public class rtAnimation : MonoBehaviour
 		if( onSwitch ==onece)
 		{
 			onSwitch = false;
+			oldPart = part;
 			yield return new  WaitForSeconds(.8f);
 			animation.Play ("FTplaceTire");
 			yield return new  WaitForSeconds(animation["FTplaceTire"].length);
@@ -163,6 +164,7 @@ public class rtAnimation : MonoBehaviour
 		if( onSwitch ==onece)
 		{
 			onSwitch = false;
+			oldPart = part;
 			yield return new  WaitForSeconds(.8f);
 			animation.Play ("FTplaceTire");
 			yield return new  WaitForSeconds(animation["FTplaceTire"].length);

@@ -297,13 +297,13 @@ public class CarAnimation : UnityEngine.MonoBehaviour
 				Chassis.audio.Play();
 				audio.PlayOneShot(carclip[0]);
 				pitCar = true;
+				StartCoroutine(PitCar());
 			}
 			animation.Play("Car Animation");
 			wheels[0].transform.Rotate(UnityEngine.Vector3.right * UnityEngine.Time.deltaTime * -1100);
 			wheels[1].transform.Rotate(UnityEngine.Vector3.right * UnityEngine.Time.deltaTime * -1100);
 			wheels[2].transform.Rotate(UnityEngine.Vector3.right * UnityEngine.Time.deltaTime * -1100);
 			wheels[3].transform.Rotate(UnityEngine.Vector3.right * UnityEngine.Time.deltaTime * -1100);
-			StartCoroutine(PitCar());
 		}
 		if (this.GameplayController.fwStatus != 12 && this.GameplayController.fwStatus != 13)
 		{

@@ -54,10 +54,10 @@ public class Debris : UnityEngine.MonoBehaviour
 		lpZ.z = (float)posZ;
 		this.transform.localPosition = setZ = lpZ;
 		int tiltX = -35;
-		UnityEngine.Quaternion localRotation = this.transform.localRotation;
-		UnityEngine.Quaternion setRot;
+		UnityEngine.Vector3 localRotation = this.transform.localEulerAngles;
+		UnityEngine.Vector3 setRot;
 		localRotation.x = (float)tiltX;
-		this.transform.localRotation = setRot = localRotation;
+		this.transform.localEulerAngles = setRot = localRotation;
 	}
 
 	public virtual void FixedUpdate()

@@ -86,7 +86,7 @@ public class PitTimer : MonoBehaviour
 
 	public void stopTimer ()
 	{
-		if(TimerSet == 1)
+		if(TimerSet != 1)
 		{
 			return;
 		}

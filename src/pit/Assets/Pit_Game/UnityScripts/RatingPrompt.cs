@@ -78,7 +78,7 @@ public class RatingPrompt : MonoBehaviour
 			skin		=	mySkin[1]	;
 		}
 		
-		else if(Screen.width == 1024)
+		else
 		{
 			bSize		=	128	;
 			skin		=	mySkin[2]	;
