@@ -45,7 +45,6 @@ public class G1Animation : MonoBehaviour {
 	}
 	
 	public virtual void Update (){
-		bool qw = true;
 		part = Gas.GasTank;
 		if (!CarAnimation.carPitted) {
 			if (CarAnimation.pitStarted) {
@@ -76,7 +75,7 @@ public class G1Animation : MonoBehaviour {
 				animation.Play( "G1idle" );
 			}
 		}
-		else if (CarAnimation.carPitted == qw) {
+		else if (CarAnimation.carPitted) {
 			if (!CarAnimation.stall) {
 				if (ostall != nstall) {
 					if (part == 0) StartCoroutine( part1() );
@@ -96,10 +95,10 @@ public class G1Animation : MonoBehaviour {
 				else {
 					animation["Allwalk"].speed = (CarAnimation.pushspeed / 12);
 					animation.Play( "Allwalk" );
-					var njx = (Parent.transform.position.x - ((CarAnimation.pushspeed * UnityEngine.Time.deltaTime) / 15));
-					var a = Parent.transform.position;
-					a.x = njx;
-					Parent.transform.position = a;
+					var nx = (Parent.transform.position.x - ((CarAnimation.pushspeed * UnityEngine.Time.deltaTime) / 15));
+					var v = Parent.transform.position;
+					v.x = nx;
+					Parent.transform.position = v;
 				}
 			}
 			else {
@@ -131,16 +130,15 @@ public class G1Animation : MonoBehaviour {
 	public virtual void stall2 (){
 		animation.Play("Allpush");
 		animation["Allpush"].speed = ((CarAnimation.pushspeed / 12));
-		var nax = ((Parent.transform.position.x - ((CarAnimation.pushspeed * UnityEngine.Time.deltaTime) / 5)));
-		var a = Parent.transform.position;
-		a.x = nax;
-		Parent.transform.position = a;
+		var nx = ((Parent.transform.position.x - ((CarAnimation.pushspeed * UnityEngine.Time.deltaTime) / 5)));
+		var v = Parent.transform.position;
+		v.x = nx;
+		Parent.transform.position = v;
 	}
 	
 	public virtual IEnumerator part1 (){
-		bool a = true;
 		if (!onSwitch) yield break;
-		if (onSwitch == a) {
+		if (onSwitch) {
 			onSwitch = false;
 			Parent.animation.Play( "g1Step1" );
 			animation.CrossFade( "Allrun",0.2f );
@@ -152,9 +150,8 @@ public class G1Animation : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator part2 (){
-		bool a = true;
 		if (!onSwitch) yield break;
-		if (onSwitch == a) {
+		if (onSwitch) {
 			onSwitch = false;
 			oldPart = part;
 			animation.Play( "G1take" );
@@ -168,9 +165,8 @@ public class G1Animation : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator part3 (){
-		bool a = true;
 		if (!onSwitch) yield break;
-		if (onSwitch == a) {
+		if (onSwitch) {
 			onSwitch = false;
 			oldPart = part;
 			animation.Play( "G1switch" );
@@ -183,12 +179,11 @@ public class G1Animation : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator part4 (){
-		bool a = true;
 		if (!onSwitch) {
 			animation.Play( "G1idle" );
 			yield break;
 		}
-		else if (onSwitch == a) {
+		else if (onSwitch) {
 			animation.Blend("G1switch",0.5f,0.2f);
 			animation.Blend("G2walk",0.5f,0.2f);
 			Parent.animation.Play("g1Step2");

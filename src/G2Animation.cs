@@ -41,7 +41,6 @@ public class G2Animation : MonoBehaviour {
 	}
 	
 	public virtual void Update (){
-		bool qw = true;
 		if (!CarAnimation.carPitted) {
 			if (CarAnimation.pitStarted) {
 				if (Gas.GasTank == 0) {
@@ -62,7 +61,7 @@ public class G2Animation : MonoBehaviour {
 			}
 			else {animation.Play( "G2idle" );}
 		}
-		else if (CarAnimation.carPitted == qw) {
+		else if (CarAnimation.carPitted) {
 			if (!CarAnimation.stall) {
 				if (ostall != nstall) {
 					if (Gas.GasTank == 0) {StartCoroutine( part1() );}
@@ -86,10 +85,10 @@ public class G2Animation : MonoBehaviour {
 				else {
 					animation["Allwalk"].speed = ((CarAnimation.pushspeed / 12));
 					animation.Play( "Allwalk" );
-					var njx = ((Parent.transform.position.x - ((CarAnimation.pushspeed * UnityEngine.Time.deltaTime) / 10)));
-					var a = Parent.transform.position;
-					a.x = njx;
-					Parent.transform.position = a;
+					var nx = ((Parent.transform.position.x - ((CarAnimation.pushspeed * UnityEngine.Time.deltaTime) / 10)));
+					var v = Parent.transform.position;
+					v.x = nx;
+					Parent.transform.position = v;
 				}
 			}
 			else {
@@ -114,18 +113,17 @@ public class G2Animation : MonoBehaviour {
 	public virtual void stall2 (){
 		animation.Play("Allpush");
 		animation["Allpush"].speed = ((CarAnimation.pushspeed / 12));
-		var naxB = ((Parent.transform.position.x - ((CarAnimation.pushspeed * UnityEngine.Time.deltaTime) / 5)));
-		var a = Parent.transform.position;
-		a.x = naxB;
-		Parent.transform.position = a;
+		var nx = ((Parent.transform.position.x - ((CarAnimation.pushspeed * UnityEngine.Time.deltaTime) / 5)));
+		var v = Parent.transform.position;
+		v.x = nx;
+		Parent.transform.position = v;
 	}
 	
 	public virtual IEnumerator part1 (){
-		bool a = true;
 		if (!onSwitch) {
 			yield break;
 		}
-		if (onSwitch == a) {
+		if (onSwitch) {
 			Parent.animation.Play("g2Step1");
 			animation.Play("G2walk");
 			yield return new WaitForSeconds(Parent.animation["g2Step1"].length);
@@ -135,11 +133,10 @@ public class G2Animation : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator part2 (){
-		bool a = true;
 		if (!onSwitch) {
 			yield break;
 		}
-		if (onSwitch == a) {
+		if (onSwitch) {
 			onSwitch = false;
 			yield return new WaitForSeconds((animation["G2pull1"].length + 0.1f));
 			animation.Play( "G2pull1" );
@@ -160,9 +157,8 @@ public class G2Animation : MonoBehaviour {
 	}
 	
 	public virtual void part3 (){
-		bool a = true;
 		if (!onSwitch) return;
-		if (onSwitch == a) {
+		if (onSwitch) {
 			animation.CrossFade("G2place",0.1f);
 			animation.Stop();
 			onSwitch=false;
@@ -170,21 +166,19 @@ public class G2Animation : MonoBehaviour {
 	}
 	
 	public virtual void part4 (){
-		bool a = true;
 		if (!onSwitch) return;
-		if (onSwitch == a) {
+		if (onSwitch) {
 			animation.Play("G2place");
 			onSwitch=false;
 		}
 	}
 	
 	public virtual IEnumerator part5 (){
-		bool a = true;
 		if (!onSwitch) {
 			animation.Play( "G2idle" );
 			yield break;
 		}
-		else if (onSwitch == a) {
+		else if (onSwitch) {
 			Parent.animation.Play("g2Step4");
 			animation.Play("G2walk");
 			yield return new WaitForSeconds(Parent.animation["g2Step4"].length);

@@ -96,12 +96,12 @@ public class CarAnimation : UnityEngine.MonoBehaviour
 
 	public virtual void SetVehicleType()
 	{
-		int dub = 1;
+		int vehicleType = 1;
 		int t = 0;
-		int count = truckParts.Length;
-		while (t < count)
+		int truckCount = truckParts.Length;
+		while (t < truckCount)
 		{
-			if (dub == 1)
+			if (vehicleType == 1)
 			{
 				truckParts[t].enabled = true;
 			}
@@ -115,7 +115,7 @@ public class CarAnimation : UnityEngine.MonoBehaviour
 		int carCount = carParts.Length;
 		while (c < carCount)
 		{
-			if (dub == 0)
+			if (vehicleType == 0)
 			{
 				carParts[c].enabled = true;
 			}
@@ -125,53 +125,47 @@ public class CarAnimation : UnityEngine.MonoBehaviour
 			}
 			c++;
 		}
-		if (dub == 0)
+		if (vehicleType == 0)
 		{
-			UnityEngine.Vector3 pi = driver.localPosition;
-			UnityEngine.Vector3 pos;
-			pi.y = -0.617f;
-			driver.localPosition = pos = pi;
-			UnityEngine.Vector3 pi2 = driver.localPosition;
-			pi2.z = -0.08f;
-			driver.localPosition = pos = pi2;
-			UnityEngine.Vector3 pi3 = wheels[2].transform.localPosition;
-			pi3.z = -1.182f;
-			wheels[2].transform.localPosition = pos = pi3;
-			UnityEngine.Vector3 pi4 = wheels[3].transform.localPosition;
-			pi4.z = -1.182f;
-			wheels[3].transform.localPosition = pos = pi4;
-			UnityEngine.Vector3 pi5 = setWheels[0].localPosition;
-			UnityEngine.Vector3 wheelPos0;
-			pi5.x = 1.182f;
-			setWheels[0].localPosition = wheelPos0 = pi5;
-			UnityEngine.Vector3 pi6 = setWheels[1].localPosition;
-			UnityEngine.Vector3 wheelPos1;
-			pi6.x = 1.182f;
-			setWheels[1].localPosition = wheelPos1 = pi6;
+			UnityEngine.Vector3 driverPos = driver.localPosition;
+			driverPos.y = -0.617f;
+			driver.localPosition = driverPos;
+			UnityEngine.Vector3 driverPos2 = driver.localPosition;
+			driverPos2.z = -0.08f;
+			driver.localPosition = driverPos2;
+			UnityEngine.Vector3 wheelPos2 = wheels[2].transform.localPosition;
+			wheelPos2.z = -1.182f;
+			wheels[2].transform.localPosition = wheelPos2;
+			UnityEngine.Vector3 wheelPos3 = wheels[3].transform.localPosition;
+			wheelPos3.z = -1.182f;
+			wheels[3].transform.localPosition = wheelPos3;
+			UnityEngine.Vector3 setWheelPos0 = setWheels[0].localPosition;
+			setWheelPos0.x = 1.182f;
+			setWheels[0].localPosition = setWheelPos0;
+			UnityEngine.Vector3 setWheelPos1 = setWheels[1].localPosition;
+			setWheelPos1.x = 1.182f;
+			setWheels[1].localPosition = setWheelPos1;
 		}
 		else
 		{
-			UnityEngine.Vector3 pi7 = driver.localPosition;
-			UnityEngine.Vector3 pos;
-			pi7.y = -0.533f;
-			driver.localPosition = pos = pi7;
-			UnityEngine.Vector3 pi8 = driver.localPosition;
-			pi8.z = 0.208f;
-			driver.localPosition = pos = pi8;
-			UnityEngine.Vector3 pi9 = wheels[2].transform.localPosition;
-			pi9.z = -1;
-			wheels[2].transform.localPosition = pos = pi9;
-			UnityEngine.Vector3 pi10 = wheels[3].transform.localPosition;
-			pi10.z = -1;
-			wheels[3].transform.localPosition = pos = pi10;
-			UnityEngine.Vector3 pi11 = setWheels[0].localPosition;
-			UnityEngine.Vector3 wheelPos0;
-			pi11.x = 1.003f;
-			setWheels[0].localPosition = wheelPos0 = pi11;
-			UnityEngine.Vector3 pi12 = setWheels[1].localPosition;
-			UnityEngine.Vector3 wheelPos1;
-			pi12.x = 1.003f;
-			setWheels[1].localPosition = wheelPos1 = pi12;
+			UnityEngine.Vector3 driverPos = driver.localPosition;
+			driverPos.y = -0.533f;
+			driver.localPosition = driverPos;
+			UnityEngine.Vector3 driverPos2 = driver.localPosition;
+			driverPos2.z = 0.208f;
+			driver.localPosition = driverPos2;
+			UnityEngine.Vector3 wheelPos2 = wheels[2].transform.localPosition;
+			wheelPos2.z = -1;
+			wheels[2].transform.localPosition = wheelPos2;
+			UnityEngine.Vector3 wheelPos3 = wheels[3].transform.localPosition;
+			wheelPos3.z = -1;
+			wheels[3].transform.localPosition = wheelPos3;
+			UnityEngine.Vector3 setWheelPos0 = setWheels[0].localPosition;
+			setWheelPos0.x = 1.003f;
+			setWheels[0].localPosition = setWheelPos0;
+			UnityEngine.Vector3 setWheelPos1 = setWheels[1].localPosition;
+			setWheelPos1.x = 1.003f;
+			setWheels[1].localPosition = setWheelPos1;
 		}
 	}
 
@@ -180,8 +174,7 @@ public class CarAnimation : UnityEngine.MonoBehaviour
 		sw = UnityEngine.Screen.width;
 		sh = UnityEngine.Screen.height;
 		int width = UnityEngine.Screen.width / 8;
-		UnityEngine.Rect rect = new UnityEngine.Rect(UnityEngine.Screen.width * 0.25f, UnityEngine.Screen.height * 0.3f, (float)width, (float)width);
-		sRect[0] = rect;
+		sRect[0] = new UnityEngine.Rect(UnityEngine.Screen.width * 0.25f, UnityEngine.Screen.height * 0.3f, (float)width, (float)width);
 		sRect[1] = new UnityEngine.Rect(UnityEngine.Screen.width * 0.75f - width, UnityEngine.Screen.height * 0.3f, (float)width, (float)width);
 		stallPad[0].transform.position = cam.ScreenToWorldPoint(new UnityEngine.Vector3(sRect[0].x + width / 2, sRect[0].y + width / 2, 1));
 		stallPad[1].transform.position = cam.ScreenToWorldPoint(new UnityEngine.Vector3(sRect[1].x + width / 2, sRect[1].y + width / 2, 1));
@@ -264,10 +257,9 @@ public class CarAnimation : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		UnityEngine.Vector3 pi = carParent.transform.position;
-		UnityEngine.Vector3 carPos;
-		pi.x = pTrans;
-		carParent.transform.position = carPos = pi;
+		UnityEngine.Vector3 parentPos = carParent.transform.position;
+		parentPos.x = pTrans;
+		carParent.transform.position = parentPos;
 		if (!(pushspeed <= 0.0))
 		{
 			pushspeed -= 0.05f;
@@ -284,10 +276,8 @@ public class CarAnimation : UnityEngine.MonoBehaviour
 			wheels[3].transform.Rotate(UnityEngine.Vector3.right * pushspeed * -1);
 		}
 		UnityEngine.Quaternion localRotation = Chassis.transform.localRotation;
-		float z = this.transform.rotation.z;
-		UnityEngine.Quaternion chassisRot;
-		localRotation.z = z;
-		Chassis.transform.localRotation = chassisRot = localRotation;
+		localRotation.z = this.transform.rotation.z;
+		Chassis.transform.localRotation = localRotation;
 		if (this.GameplayController.fwStatus == 1 && !carPitted)
 		{
 			audio.volume = 0.3f * (float)soundVol + 0.7f * animation["Car Animation"].time / carMoveTime * (float)soundVol;
@@ -412,11 +402,10 @@ public class CarAnimation : UnityEngine.MonoBehaviour
 
 	public virtual void carMove()
 	{
-		bool boo = true;
 		if (stallfix == 2)
 		{
 			stallfix = 3;
-			if (push == boo)
+			if (push)
 			{
 				if (!(pushspeed >= 12))
 				{
@@ -437,7 +426,7 @@ public class CarAnimation : UnityEngine.MonoBehaviour
 		else if (stallfix == 3)
 		{
 			stallfix = 2;
-			if (push == boo)
+			if (push)
 			{
 				if (!(pushspeed >= 12))
 				{
@@ -481,14 +470,13 @@ public class CarAnimation : UnityEngine.MonoBehaviour
 
 	public virtual IEnumerator UnPitCar()
 	{
-		bool boo = true;
 		if (!carPitted)
 		{
 			wheels[0].transform.Rotate(UnityEngine.Vector3.right * UnityEngine.Time.deltaTime * 1100);
 			wheels[1].transform.Rotate(UnityEngine.Vector3.right * UnityEngine.Time.deltaTime * 1100);
 			animation.CrossFade("Car_OUT Animation", 3);
 		}
-		else if (carPitted == boo)
+		else if (carPitted)
 		{
 			yield return new UnityEngine.WaitForSeconds(0.3f);
 			carPitted = false;

@@ -56,13 +56,11 @@ public class JAnimation : UnityEngine.MonoBehaviour
         this.jackTime = false;
         this.goJack = 0;
         this.Parent.transform.position = this.begin;
-        return;
     }
     
     
     public virtual void Update()
     {
-        bool isTrue = true;
         this.JackRange = ((this.animation["Joperate"].length * this.Jack.jackValue) * 0.5f);
         this.part = (int)this.GameplayController.fwStatus;
         this.animation["Joperate"].time = this.JackRange;
@@ -76,7 +74,7 @@ public class JAnimation : UnityEngine.MonoBehaviour
         {
             if (this.part == this.oldPart)
             {
-                if (this.crewBegan != false)
+                if (this.crewBegan)
                 {
                     if (!(this.jackStage >= .83f))
                     {
@@ -115,7 +113,7 @@ public class JAnimation : UnityEngine.MonoBehaviour
                     if (this.part == 5)
                     {
                         this.jackDown = true;
-                        if (this.onSwitch == isTrue)
+                        if (this.onSwitch)
                         {
                             this.part5();
                         }
@@ -177,7 +175,7 @@ public class JAnimation : UnityEngine.MonoBehaviour
                 }
             }
         }
-        if (this.jackDown != false)
+        if (this.jackDown)
         {
             if (!(this.CarValue <= 0))
             {
@@ -209,7 +207,6 @@ public class JAnimation : UnityEngine.MonoBehaviour
                 }
             }
         }
-        return;
     }
     
     
@@ -248,7 +245,6 @@ public class JAnimation : UnityEngine.MonoBehaviour
         this.handProp[1].renderer.enabled = true;
         this.animation.Play("Jrun");
         this.Parent.animation.Play("jStep2");
-        return;
     }
     
     
@@ -271,7 +267,6 @@ public class JAnimation : UnityEngine.MonoBehaviour
                 this.StartCoroutine_Auto(this.idle());
             }
         }
-        return;
     }
     
     
@@ -337,6 +332,5 @@ public class JAnimation : UnityEngine.MonoBehaviour
                 this.Car.animation["Car_Jack_L"].time = this.CarValue;
             }
         }
-        return;
     }
 }

@@ -41,7 +41,6 @@ public class Jack : UnityEngine.MonoBehaviour
         this.arr[7] = false;
         this.arr[8] = false;
         this.arr[9] = false;
-        return;
     }
     
     
@@ -53,20 +52,17 @@ public class Jack : UnityEngine.MonoBehaviour
         this.jackValue = 0;
         this.jackO = 0;
         this.Reset();
-        return;
     }
     
     
     public virtual void PlaceHUD()
     {
-        UnityEngine.Vector3 screenPointPosition;
         this.iconWidth = UnityEngine.Screen.width / 8;
-        screenPointPosition = this.cam.WorldToScreenPoint(this.jackHandle.transform.position);
+        UnityEngine.Vector3 screenPointPosition = this.cam.WorldToScreenPoint(this.jackHandle.transform.position);
         this.myRect = new UnityEngine.Rect(screenPointPosition.x - (this.iconWidth / 2), screenPointPosition.y - (this.iconWidth / 2), this.iconWidth, this.iconWidth);
         this.touchRange = new UnityEngine.Vector2(screenPointPosition.y, UnityEngine.Screen.height * .5625f);
         this.touchRect.x = this.myRect.x;
         this.touchRect.y = this.myRect.y;
-        return;
     }
     
     
@@ -98,12 +94,12 @@ public class Jack : UnityEngine.MonoBehaviour
                     this.touch = UnityEngine.Input.GetTouch(this.i);
                     if (this.touch.phase == UnityEngine.TouchPhase.Began)
                     {
-                        if (this.jackPosition.Contains(this.touch.position) != false)
+                        if (this.jackPosition.Contains(this.touch.position))
                         {
                             this.selected = true;
                             this.arr[this.touch.fingerId] = true;
                         }
-                        if (this.arr[this.touch.fingerId] != false)
+                        if (this.arr[this.touch.fingerId])
                         {
                             this.touchPoint.y = UnityEngine.Mathf.Clamp(this.touch.position.y, this.touchRange.x, this.touchRange.y);
                             this.jackMove();
@@ -111,7 +107,7 @@ public class Jack : UnityEngine.MonoBehaviour
                     }
                     if (this.touch.phase == UnityEngine.TouchPhase.Moved)
                     {
-                        if (this.arr[this.touch.fingerId] != false)
+                        if (this.arr[this.touch.fingerId])
                         {
                             this.touchPoint.y = UnityEngine.Mathf.Clamp(this.touch.position.y, this.touchRange.x, this.touchRange.y);
                             this.jackMove();
@@ -119,13 +115,13 @@ public class Jack : UnityEngine.MonoBehaviour
                     }
                     if (this.touch.phase == UnityEngine.TouchPhase.Ended || this.touch.phase == UnityEngine.TouchPhase.Canceled)
                     {
-                        if (this.arr[this.touch.fingerId] != false)
+                        if (this.arr[this.touch.fingerId])
                         {
                             this.selected = false;
                             this.arr[this.touch.fingerId] = false;
                         }
                     }
-                    this.i = (this.i + 1);
+                    this.i++;
                 }
             }
             if (!(this.jackC < 2))
@@ -151,14 +147,12 @@ public class Jack : UnityEngine.MonoBehaviour
         {
             this.jackHandle.renderer.enabled = false;
         }
-        return;
     }
     
     
     public virtual void LateUpdate()
     {
         this.jackO = this.jackValue;
-        return;
     }
     
     
@@ -166,6 +160,5 @@ public class Jack : UnityEngine.MonoBehaviour
     {
         this.myRect.y = (this.touchPoint.y - (this.iconWidth / 2));
         this.jackHandle.transform.position = this.cam.ScreenToWorldPoint(new UnityEngine.Vector3(this.sw / 2, this.touchPoint.y, 1));
-        return;
     }
 }

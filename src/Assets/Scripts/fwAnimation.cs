@@ -44,7 +44,6 @@ public class fwAnimation : MonoBehaviour
 	}
 	public virtual void Update()
 	{
-		var onece = true;
 		part = (int)GameplayController.fwStatus;	
 		
 		if (!CarAnimation.carPitted)	
@@ -54,7 +53,7 @@ public class fwAnimation : MonoBehaviour
 			else if(part==1)
 				StartCoroutine (part1());
 		}
-		else if (CarAnimation.carPitted == onece)
+		else if (CarAnimation.carPitted)
 		{
 			if(part==2)
 				Wrench ();	
@@ -106,10 +105,9 @@ public class fwAnimation : MonoBehaviour
 	
 	public virtual  IEnumerator part1()
 	{
-		var onece = true;
 		if(!onSwitch)
 			yield break;
-		if (onSwitch == onece)
+		if (onSwitch)
 		{	
 			Parent.animation.Play ("fwStep1");
 			animation.Play ("RunWwrench");
@@ -126,10 +124,9 @@ public class fwAnimation : MonoBehaviour
 	
 	public virtual  IEnumerator part3()
 	{
-		var onece = true;	
 		if(!onSwitch)
 			yield break;
-		if(onSwitch ==onece)
+		if(onSwitch)
 		{
 			onSwitch = false;
 			animation.Play ("PullTire");
@@ -142,10 +139,9 @@ public class fwAnimation : MonoBehaviour
 		
 	public virtual  IEnumerator part5()
 	{
-		var onece = true;
 		if(!onSwitch)
 			yield break;
-		if(onSwitch ==onece)
+		if(onSwitch)
 		{
 			Parent.animation.Play ("fwStep2");
 			animation.Play ("RunWwrench");
@@ -162,10 +158,9 @@ public class fwAnimation : MonoBehaviour
 	
 	public virtual  IEnumerator part8()
 	{
-		var onece = true;
 		if(!onSwitch)
 			yield break;
-		if (onSwitch == onece)
+		if (onSwitch)
 		{
 			onSwitch = false;
 			animation.Play ("PullTire");	
@@ -177,10 +172,9 @@ public class fwAnimation : MonoBehaviour
 	}
 	public virtual  void part9()
 	{
-		var onece = true;
 		if(!onSwitch)
 			return;
-		if (onSwitch == onece)
+		if (onSwitch)
 		{
 			onSwitch = false;
 			handProp.renderer.enabled = true;
@@ -191,10 +185,9 @@ public class fwAnimation : MonoBehaviour
 	
 	public virtual  void part11()
 	{
-		var onece = true;
 		if(!onSwitch)
 			return;
-		if (onSwitch == onece)
+		if (onSwitch)
 		{
 			Parent.animation.Play ("fwStep3");
 			animation.CrossFade ("FWidle",.3f);	

@@ -59,11 +59,10 @@ public class rtAnimation : MonoBehaviour
 	}
 	public virtual void Update()
 	{
-		var onece = true;
 		part = (int)GameplayController.fwStatus;
 		if(!CarAnimation.pitStarted)
 			animation.Play ("FTidle");
-		else if(CarAnimation.pitStarted==onece)
+		else if(CarAnimation.pitStarted)
 		{
 			if(part==1)
 				StartCoroutine (part1());
@@ -89,10 +88,9 @@ public class rtAnimation : MonoBehaviour
 	
 	public virtual  IEnumerator part1()
 	{
-		var onece = true;
 		if(!onSwitch)
 			yield break;
-		if (onSwitch == onece)
+		if (onSwitch)
 		{
 			onSwitch = false;
 			yield return new WaitForSeconds(.45f); 
@@ -109,10 +107,9 @@ public class rtAnimation : MonoBehaviour
 	
 	public virtual  IEnumerator part3()
 	{
-	   	var onece = true;
 		if(!onSwitch)
 			yield break;
-		if( onSwitch ==onece)
+		if( onSwitch)
 		{
 			onSwitch = false;
 			oldPart = part;
@@ -158,10 +155,9 @@ public class rtAnimation : MonoBehaviour
 	
 	public virtual  IEnumerator part8()
 	{
-	   	var onece = true;
 		if(!onSwitch)
 			yield break;
-		if( onSwitch ==onece)
+		if( onSwitch)
 		{
 			onSwitch = false;
 			oldPart = part;

@@ -57,11 +57,10 @@ public class rwAnimation : MonoBehaviour
     }
     public virtual void Update()
     {
-		var onece = true;
         part = (int)GameplayController.fwStatus;
 		if(!CarAnimation.pitStarted)
 			animation.Play ("FWidle");
-		else if(CarAnimation.pitStarted==onece)
+		else if(CarAnimation.pitStarted)
 		{
 			if (part == 1)
 				StartCoroutine(part1());
@@ -130,10 +129,9 @@ public class rwAnimation : MonoBehaviour
 
     public virtual IEnumerator part3()
     {
-		var onece = true;
         if (!onSwitch)
             yield break;
-        if (onSwitch == onece)
+        if (onSwitch)
         {
             onSwitch = false;
             animation.Play("PullTire");
@@ -150,10 +148,9 @@ public class rwAnimation : MonoBehaviour
 
     public virtual IEnumerator part5()
     {
-		var onece = true;
         if (!onSwitch)
             yield break;
-        if (onSwitch == onece)
+        if (onSwitch)
         {
             if (!isTruck)
                 Parent.animation.Play("rwStep2");
@@ -176,10 +173,9 @@ public class rwAnimation : MonoBehaviour
 
     public virtual IEnumerator part8()
     {
-		var onece = true;
         if (!onSwitch)
             yield break;
-        if (onSwitch == onece)
+        if (onSwitch)
         {
             onSwitch = false;
             animation.Play("PullTire");
@@ -195,10 +191,9 @@ public class rwAnimation : MonoBehaviour
     }
     public virtual void part9()
     {
-	    var onece = true;
         if (!onSwitch)
             return;
-        if (onSwitch == onece)
+        if (onSwitch)
         {
             onSwitch = false;
             handProp.renderer.enabled = true;
@@ -208,10 +203,9 @@ public class rwAnimation : MonoBehaviour
     }
     public virtual void part11()
     {
-		var onece = true;
         if (!onSwitch)
             return;
-        if (onSwitch == onece)
+        if (onSwitch)
         {
 			if(!isTruck)
 				Parent.animation.Play ("rwStep3");
