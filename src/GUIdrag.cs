@@ -60,9 +60,9 @@ public class GUIdrag : MonoBehaviour {
 	
 	public virtual void PlaceHUD (){
 		Vector3 icoPos;
-		Vector2 posB;
-		posB = new Vector2( ragPosition.x + ragPosition.width / 2, ragPosition.y + ragPosition.height / 2 );
-		icoPos = cam.ScreenToWorldPoint( new Vector3( posB.x, posB.y, 1 ) );
+		Vector2 iconCenter;
+		iconCenter = new Vector2( ragPosition.x + ragPosition.width / 2, ragPosition.y + ragPosition.height / 2 );
+		icoPos = cam.ScreenToWorldPoint( new Vector3( iconCenter.x, iconCenter.y, 1 ) );
 		icon.transform.position = icoPos;
 	}
 	

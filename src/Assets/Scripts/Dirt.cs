@@ -32,24 +32,20 @@ public class Dirt : UnityEngine.MonoBehaviour
 		this.transform.parent = wsOBJ.transform;
 		float posX = UnityEngine.Random.Range(-1.11f, 1.11f);
 		UnityEngine.Vector3 lpX = this.transform.localPosition;
-		UnityEngine.Vector3 setX;
-		lpX.x = (float)posX;
-		this.transform.localPosition = setX = lpX;
+		lpX.x = posX;
+		this.transform.localPosition = lpX;
 		float posY = UnityEngine.Random.Range(-0.3f, 0.4f);
 		UnityEngine.Vector3 lpY = this.transform.localPosition;
-		UnityEngine.Vector3 setY;
-		lpY.y = (float)posY;
-		this.transform.localPosition = setY = lpY;
+		lpY.y = posY;
+		this.transform.localPosition = lpY;
 		int posZ = -1;
 		UnityEngine.Vector3 lpZ = this.transform.localPosition;
-		UnityEngine.Vector3 setZ;
 		lpZ.z = (float)posZ;
-		this.transform.localPosition = setZ = lpZ;
+		this.transform.localPosition = lpZ;
 		int tiltX = -35;
 		UnityEngine.Vector3 localRotation = this.transform.localEulerAngles;
-		UnityEngine.Vector3 setRot;
 		localRotation.x = (float)tiltX;
-		this.transform.localEulerAngles = setRot = localRotation;
+		this.transform.localEulerAngles = localRotation;
 	}
 
 	public virtual void FixedUpdate()

@@ -34,10 +34,8 @@ public class GameplayController : MonoBehaviour {
 	}
 	
 	public virtual void  Update (){ 
-		bool isTrue = true;
-		
 		// Enabled when car fully enters bay, shows tires
-		if (fwStatus == 1 && CarAnimation.carPitted == isTrue){
+		if (fwStatus == 1 && CarAnimation.carPitted){
 			if (Tutorial.tutON == 0)
 				PitTimer.timerState = true;
 			wheels[0].renderer.enabled = true;

@@ -85,11 +85,11 @@ public class Gas : MonoBehaviour {
 		glevel.guiText.pixelOffset = new Vector2(guiCenter.x, Screen.height*0.899f);
 		glevel.guiText.enabled = false;
 		
-		Vector2 guiCenter2;
+		Vector2 iconCenter;
 		
 		//Calculate center of icon.
-		guiCenter2 = new Vector2 (gasPosition.x + gasPosition.width/2, gasPosition.y + gasPosition.height/2);
-		newloc = cam.ScreenToWorldPoint(new Vector3(guiCenter2.x, guiCenter2.y, 1));		
+		iconCenter = new Vector2 (gasPosition.x + gasPosition.width/2, gasPosition.y + gasPosition.height/2);
+		newloc = cam.ScreenToWorldPoint(new Vector3(iconCenter.x, iconCenter.y, 1));		
 		transform.position = newloc;
 		iconReset = transform.localPosition;
 		intake.transform.localPosition = new Vector3(transform.localPosition.x+0.22f, -0.3f, 3);
@@ -106,8 +106,6 @@ public class Gas : MonoBehaviour {
 	}
 	
 	public virtual void  Update (){
-		bool isTrue = true;
-		
 		if(RestartButton.paused == false) {
 			count = Input.touchCount;
 			GasTank = Mathf.FloorToInt(tank1+tank2);
@@ -122,15 +120,15 @@ public class Gas : MonoBehaviour {
 			}
 			var rot = -65 + (130*((tank1+tank2)/20));
 			var angle = needle.transform.localEulerAngles;
-			needle.transform.localEulerAngles = angle = new Vector3(angle.x, angle.y = rot, angle.z); 
+			needle.transform.localEulerAngles = new Vector3(angle.x, rot, angle.z); 
 			if (count == 0)
 				Reset();
 			
-			if (CarAnimation.carPitted == isTrue) { //after finish fill up, old icon appears again.
+			if (CarAnimation.carPitted) { //after finish fill up, old icon appears again.
 				
 				if (!(gassing) && GasTank < 20)//still not finish filling tank.
 				{
-					if (selected == isTrue)
+					if (selected)
 					{
 						renderer.enabled = false;
 						spout.renderer.enabled = true;
@@ -179,7 +177,7 @@ public class Gas : MonoBehaviour {
 					}
 				}
 				
-				else if (gassing == isTrue && GasTank < 20) {
+				else if (gassing && GasTank < 20) {
 				
 					renderer.enabled = false;
 					spout.renderer.enabled = false;
@@ -261,8 +259,7 @@ public class Gas : MonoBehaviour {
 	}
 	
 	public virtual void  OnTriggerEnter (){
-		bool isTrue = true;
-		if(selected == isTrue)
+		if(selected)
 		{
 			gassing = true;
 			gauge.renderer.enabled = true;

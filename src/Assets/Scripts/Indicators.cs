@@ -17,7 +17,7 @@ public class Indicators : UnityEngine.MonoBehaviour
     public virtual void Awake()
     {
         this.isTutorial = UnityEngine.PlayerPrefs.GetInt("Tutorial");
-        if (this.isClock != false)
+        if (this.isClock)
         {
             this.guiTexture.enabled = false;
         }
@@ -25,13 +25,12 @@ public class Indicators : UnityEngine.MonoBehaviour
         {
             this.renderer.enabled = false;
         }
-        return;
     }
     
     
     public virtual void Start()
     {
-        if (this.isClock != false)
+        if (this.isClock)
         {
             if (UnityEngine.Screen.width == 480)
             {
@@ -46,16 +45,14 @@ public class Indicators : UnityEngine.MonoBehaviour
                 this.guiTexture.pixelInset = new UnityEngine.Rect(2, 643, 301, 120);
             }
         }
-        return;
     }
     
     
     public virtual void Update()
     {
-        bool isTrue = true;
         if (this.isTutorial == 0)
         {
-            if (this.isClock != false)
+            if (this.isClock)
             {
                 this.guiTexture.enabled = false;
             }
@@ -66,11 +63,11 @@ public class Indicators : UnityEngine.MonoBehaviour
         }
         else
         {
-            if (this.isClock == false)
+            if (!this.isClock)
             {
-                if (this.isNut == isTrue && this.GameplayController.showTire == isTrue)
+                if (this.isNut && this.GameplayController.showTire)
                 {
-                    if (this.GameplayController.tireON == false)
+                    if (!this.GameplayController.tireON)
                     {
                         this.renderer.enabled = !this.handle.renderer.enabled;
                     }
@@ -83,11 +80,11 @@ public class Indicators : UnityEngine.MonoBehaviour
                 {
                     this.renderer.enabled = this.handle.renderer.enabled;
                 }
-                if (this.isRag == isTrue)
+                if (this.isRag)
                 {
-                    if (this.handle.renderer.enabled == isTrue)
+                    if (this.handle.renderer.enabled)
                     {
-                        if (this.GUIdrag.ragSelect != false)
+                        if (this.GUIdrag.ragSelect)
                         {
                             this.renderer.enabled = false;
                         }
@@ -97,13 +94,11 @@ public class Indicators : UnityEngine.MonoBehaviour
                         }
                     }
                 }
-                if (this.renderer.enabled == isTrue)
+                if (this.renderer.enabled)
                 {
                     this.transform.Rotate(new UnityEngine.Vector3(0, 0, 1) * UnityEngine.Time.deltaTime * 45);
                 }
-                return;
             }
         }
-        return;
     }
 }

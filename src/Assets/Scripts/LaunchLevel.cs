@@ -4,6 +4,5 @@ public class LaunchLevel : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         UnityEngine.Application.LoadLevel("MainMenu");
-        return;
     }
 }

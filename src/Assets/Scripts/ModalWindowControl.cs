@@ -162,8 +162,7 @@ public class ModalWindowControl : UnityEngine.MonoBehaviour{
 	}
 
 	public virtual bool CheckNetwork(){
-		int net = (((UnityEngine.Application.internetReachability == UnityEngine.NetworkReachability.NotReachable))) ? (0) : (1);
-		return net != 0;
+		return UnityEngine.Application.internetReachability != UnityEngine.NetworkReachability.NotReachable;
 	}
 
 	public virtual void SetScreen(){
@@ -171,10 +170,9 @@ public class ModalWindowControl : UnityEngine.MonoBehaviour{
 		bHeight = (UnityEngine.Screen.height / 8);
 		timeContent.text = "0:00:000";
 		int i;
-		int yPos = 0;
 		UnityEngine.Rect r;
 		r = modal_bg.pixelInset;
-		r.y = yPos;
+		r.y = 0;
 		modal_bg.pixelInset = r;
 		r = modal_bg.pixelInset;
 		r.height = UnityEngine.Screen.height;
@@ -182,11 +180,9 @@ public class ModalWindowControl : UnityEngine.MonoBehaviour{
 		r = modal_bg.pixelInset;
 		r.width = (UnityEngine.Screen.height * 1.7778f);
 		modal_bg.pixelInset = r;
-		float x = (((UnityEngine.Screen.width / 2)) - (modal_bg.pixelInset.width / 2));
-		UnityEngine.Rect r1;
-		r1 = modal_bg.pixelInset;
-		r1.x = x;
-		modal_bg.pixelInset = r1;
+		r = modal_bg.pixelInset;
+		r.x = (((UnityEngine.Screen.width / 2)) - (modal_bg.pixelInset.width / 2));
+		modal_bg.pixelInset = r;
 		nameRectX = (skin.customStyles[7].CalcSize(timeContent).x + (bWidth / 2));
 		modalWinRect = new UnityEngine.Rect(((((UnityEngine.Screen.width / 2)) - ((bHeight * 3.8F * 1.294F)))), (bHeight * 0.4F), (bHeight * 7.6F * 1.294F), (bHeight * 7.6F));
 		tutorialTextRect = new UnityEngine.Rect((bHeight / 2), 0, (bHeight * 8.8344F), (bHeight * 5));
@@ -567,7 +563,6 @@ public class ModalWindowControl : UnityEngine.MonoBehaviour{
 		ms = 0f;
 		string outSec = default(string);
 		string outMs = default(string);
-		string outReadableTime = default(string);
 		int_time = UnityEngine.Mathf.FloorToInt(fl_time_fp);
 		min = UnityEngine.Mathf.FloorToInt((int_time / 60));
 		sec = (int_time - (min * 60));
@@ -599,9 +594,8 @@ public class ModalWindowControl : UnityEngine.MonoBehaviour{
 				outMs = (string.Empty + ms);
 			}
 		}
-		outReadableTime = (((((( string.Empty + min) + ":")
+		return (((((( string.Empty + min) + ":")
 					+ outSec) + ":")
 					+ outMs));
-		return outReadableTime;
 	}
 }

@@ -51,14 +51,12 @@ public class PitTimer : MonoBehaviour
 	
 	public void Update ()
 	{
-		bool myBool = true;
-		
 		if(GameplayController.fwStatus < 1)
 		{
 			guiText.enabled = false;
 		}
 		
-		if (timerState == myBool)
+		if (timerState)
 		{
 			currentTime = pastTime + elapsedTime;
 			elapsedTime = Time.deltaTime;
@@ -104,8 +102,8 @@ public class PitTimer : MonoBehaviour
 		float	fl_min_fp;
 		float	fl_modTime;
 		
-		string	fl_a;
-		string	fl_b;
+		string	s_seconds;
+		string	s_fraction;
 		
 		fl_sec_fp	=	Mathf.FloorToInt(fl_time_fp)				;
 		fl_min_fp	= 	Mathf.FloorToInt(fl_sec_fp / 60				)	;
@@ -114,12 +112,12 @@ public class PitTimer : MonoBehaviour
 		
 		if (fl_modTime >= 10)
 		{
-			fl_a	=	"" + fl_modTime	;
+			s_seconds	=	"" + fl_modTime	;
 		}
 		
 		else
 		{
-			fl_a	=	"0" + fl_modTime	;
+			s_seconds	=	"0" + fl_modTime	;
 		}//END else
 		
 		//POST MILLISECOND
@@ -133,21 +131,21 @@ public class PitTimer : MonoBehaviour
 			
 			if (fl_raw < 10)
 			{
-				fl_b = "00" + fl_raw;
+				s_fraction = "00" + fl_raw;
 			}
 			
 			else if (fl_raw < 100)
 			{
-				fl_b = "0" + fl_raw;
+				s_fraction = "0" + fl_raw;
 			}
 			
 			else if (fl_raw >= 1000)
 			{
-				fl_b = "000";
+				s_fraction = "000";
 			}
 			else
 			{
-				fl_b = "" + fl_raw;
+				s_fraction = "" + fl_raw;
 			}
 		}
 		
@@ -160,22 +158,22 @@ public class PitTimer : MonoBehaviour
 			
 			if (fl_raw < 10)
 			{
-				fl_b = "0" + fl_raw;
+				s_fraction = "0" + fl_raw;
 			}
 			
 			else if (fl_raw >= 100)
 			{
-				fl_b = "00";
+				s_fraction = "00";
 			}
 			
 			else
 			{
-				fl_b = "" + fl_raw;
+				s_fraction = "" + fl_raw;
 			}//END else
 			
 		}//END largest else
 		
-		s_timetext = "" + fl_min_fp + ":" + fl_a + ":" + fl_b;
+		s_timetext = "" + fl_min_fp + ":" + s_seconds + ":" + s_fraction;
 		
 		return s_timetext;
 		

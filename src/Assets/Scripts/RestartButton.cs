@@ -57,25 +57,23 @@ public class RestartButton : MonoBehaviour
 	{
 		//Place Button in corner-ish
 		
-		Vector3	worldToScreen	;
+		Vector3	buttonPos	;
 		
-		worldToScreen = new Vector3();
+		Vector2	buttonCenter	;
 		
-		Vector2	audioCenter	;
-		
-		audioCenter = new Vector2	(	bRect.x	+	bRect.width	/	2,	
+		buttonCenter = new Vector2	(	bRect.x	+	bRect.width	/	2,	
 										bRect.y	+	bRect.height	/	2	)	;
 		
-		print(audioCenter);
+		print(buttonCenter);
 		
-		worldToScreen	=	cam.ScreenToWorldPoint
+		buttonPos	=	cam.ScreenToWorldPoint
 							(
-								new Vector3	(	audioCenter.x,
-												audioCenter.y,
+								new Vector3	(	buttonCenter.x,
+												buttonCenter.y,
 												3	)
 							)	;
 		
-		pButtonOBJ.transform.position = worldToScreen;
+		pButtonOBJ.transform.position = buttonPos;
 		pButtonOBJ.renderer.enabled = false;
 		
 	}//END PlaceHUD()

@@ -283,10 +283,7 @@ public class RoundEndScreen : MonoBehaviour
 				str_mliseconds = "" + fl_mliseconds;
 		}
 		
-		string str_time;
-		str_time = "" + fl_minutes + ":" + str_seconds_only + ":" + str_mliseconds;
-		
-		return str_time;
+		return "" + fl_minutes + ":" + str_seconds_only + ":" + str_mliseconds;
 	}
 		
 	public virtual void Main()

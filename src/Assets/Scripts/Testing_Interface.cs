@@ -190,13 +190,9 @@ public class Testing_Interface : MonoBehaviour
 		
 		Vector3 nutGUICoord;
 		
-		Rect nutRect;
-		
 		nutGUICoord = uiCam.WorldToScreenPoint(nutWorldCoord);
 		
-		nutRect = new Rect(nutGUICoord.x - nutWidth/2, nutGUICoord.y - nutWidth/2, nutWidth, nutWidth);
-		
-		return nutRect;
+		return new Rect(nutGUICoord.x - nutWidth/2, nutGUICoord.y - nutWidth/2, nutWidth, nutWidth);
 	}
 	
 	// Use this for initialization
@@ -222,9 +218,9 @@ public class Testing_Interface : MonoBehaviour
 	public virtual IEnumerator AudioFade(bool fadeUp)
 	{
 		
-		bool audUP = false;
+		bool fadeDone = false;
 		
-		while (!audUP)
+		while (!fadeDone)
 		{
 			
 			if (fadeUp)
@@ -242,7 +238,7 @@ public class Testing_Interface : MonoBehaviour
 				else
 				{
 					audVal = 0.2f;
-					audUP = true;
+					fadeDone = true;
 					ambientObj.audio.volume = 0.2f * soundVol;
 				}
 				
@@ -263,7 +259,7 @@ public class Testing_Interface : MonoBehaviour
 				else
 				{
 					audVal = 0.0f;
-					audUP = true;
+					fadeDone = true;
 					ambientObj.audio.volume = 0.0f;
 				}
 			
@@ -277,8 +273,6 @@ public class Testing_Interface : MonoBehaviour
 	public virtual void Update(){
 		
 	
-		bool temp = true;
-		
 		if (!RestartButton.paused)
 		{
 			//***Show tire animation
@@ -312,7 +306,7 @@ public class Testing_Interface : MonoBehaviour
 				wheelObject.renderer.enabled = true;
 				
 				
-				if (GameplayController.tireON == temp && wheelCompletion <= 4)
+				if (GameplayController.tireON && wheelCompletion <= 4)
 				{
 					if (wheelCompletion == 0)
 					{
