@@ -10,24 +10,23 @@ public class GUIsetup : MonoBehaviour
 
     public virtual void Awake()
     {
-        int i = 0;
-        i = Mathf.RoundToInt(Screen.height/320) - 1;
-        this.skin.label.font = this.myFont[i];
-        this.skin.textField.font = this.myFont[i];
-        this.skin.window.font = this.myFont[i + 1];
-        this.skin.customStyles[0].font = this.myFont[i];
-        this.skin.customStyles[1].font = this.myFont[i];
-        this.skin.customStyles[2].font = this.myFont[i];
-        this.skin.customStyles[3].font = this.myFont[i];
-        this.skin.customStyles[4].font = this.myFont[i];
+        int fontIndex = Mathf.RoundToInt(Screen.height/320) - 1;
+        this.skin.label.font = this.myFont[fontIndex];
+        this.skin.textField.font = this.myFont[fontIndex];
+        this.skin.window.font = this.myFont[fontIndex + 1];
+        this.skin.customStyles[0].font = this.myFont[fontIndex];
+        this.skin.customStyles[1].font = this.myFont[fontIndex];
+        this.skin.customStyles[2].font = this.myFont[fontIndex];
+        this.skin.customStyles[3].font = this.myFont[fontIndex];
+        this.skin.customStyles[4].font = this.myFont[fontIndex];
         this.skin.customStyles[5].fixedWidth = Screen.height*0.09375f;
         this.skin.customStyles[5].fixedHeight = Screen.height*0.09375f;
-        this.skin.customStyles[6].font = this.myFont[i];
-        this.skin.customStyles[7].font = this.myFont[i];
-        this.skin.customStyles[8].font = this.myFont[i + 1];
-        this.skin.customStyles[14].font = this.myFont[i];
-        this.skin.customStyles[16].font = this.myFont[i];
-        this.skin.toggle.font = this.myFont[i];
+        this.skin.customStyles[6].font = this.myFont[fontIndex];
+        this.skin.customStyles[7].font = this.myFont[fontIndex];
+        this.skin.customStyles[8].font = this.myFont[fontIndex + 1];
+        this.skin.customStyles[14].font = this.myFont[fontIndex];
+        this.skin.customStyles[16].font = this.myFont[fontIndex];
+        this.skin.toggle.font = this.myFont[fontIndex];
         var toggleOffset = this.skin.toggle.contentOffset;
         toggleOffset.x = Screen.height*0.09375f;
         this.skin.toggle.contentOffset = toggleOffset;

@@ -46,7 +46,7 @@ public class IRbrandInfo : MonoBehaviour {
 	public virtual void  SortBrandText (string textString){
 		int start = 0;
 		int end = 0;
-		int any = 0;
+		int textEnd = 0;
 		//parse web text things into readable strings
 		if (textString.Contains("Name: "))
 		{
@@ -56,12 +56,12 @@ public class IRbrandInfo : MonoBehaviour {
 			
 			
 			end = textString.IndexOf(" ", end) + 1;
-			any = textString.IndexOf("\n", end);
-			brandText = textString.Substring(end, any-end);
+			textEnd = textString.IndexOf("\n", end);
+			brandText = textString.Substring(end, textEnd-end);
 			
 			
-			any = textString.IndexOf(" ", any) + 1;
-			brandLink = textString.Substring(any, textString.Length - any);
+			textEnd = textString.IndexOf(" ", textEnd) + 1;
+			brandLink = textString.Substring(textEnd, textString.Length - textEnd);
 		}
 		
 		else

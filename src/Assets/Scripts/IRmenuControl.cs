@@ -18,8 +18,8 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 				crewPath = UnityEngine.Application.dataPath;
 				if (!UnityEngine.Application.isEditor)
 				{
-					carPath = System.IO.Path.Combine(@System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), RuntimeServices.op_Addition(RuntimeServices.op_Addition("Documents/userCar_Complete_", i), ".png") );
-					crewPath = System.IO.Path.Combine(@System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), RuntimeServices.op_Addition(RuntimeServices.op_Addition("Documents/userCrew_Complete_", i), ".png") );
+					carPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), RuntimeServices.op_Addition(RuntimeServices.op_Addition("Documents/userCar_Complete_", i), ".png") );
+					crewPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), RuntimeServices.op_Addition(RuntimeServices.op_Addition("Documents/userCrew_Complete_", i), ".png") );
 				}
 				else 
 				{
@@ -67,7 +67,7 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 	
 	public virtual  string FormatDriver( string dName, int dIndex )
 	{
-		int seperatorPos = (int)0;
+		int seperatorPos = 0;
 		string nameFirst = null;
 		string nameSecond = null;
 		string result;
@@ -221,18 +221,18 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 	
 	public virtual  void DoLoad( string levString )
 	{
-		this.menuIndex = (int)0;
+		this.menuIndex = 0;
 		this.loading = true;
-		UnityEngine.Object.Instantiate(this.loadingScreen, new UnityEngine.Vector3((float)0, (float)0, (float)2), UnityEngine.Quaternion.identity);
+		UnityEngine.Object.Instantiate(this.loadingScreen, new UnityEngine.Vector3(0, 0, 2), UnityEngine.Quaternion.identity);
 		UnityEngine.Application.LoadLevel(levString);
 	}
 	
 	public virtual  void SetScreen()
 	{
-		this.bWidth = (int)UnityEngine.Screen.width / 8;
-		this.bHeight = (int)UnityEngine.Screen.height / 8;
-		int adjustment = (int)0;
-		float idealAspect = (float)1.33333337;
+		this.bWidth = UnityEngine.Screen.width / 8;
+		this.bHeight = UnityEngine.Screen.height / 8;
+		int adjustment = 0;
+		float idealAspect = 1.3333334f;
 		float width = default(float);
 		float height = default(float);
 		width = (float)UnityEngine.Screen.width;
@@ -253,10 +253,10 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 		backgroundInset = this.backgroundImage.pixelInset;
 		backgroundInset.y = 0;
 		this.backgroundImage.pixelInset = backgroundInset;
-		this.screen1.pixelInset = new UnityEngine.Rect((float)UnityEngine.Screen.width, (float)0, (float)UnityEngine.Screen.width, (float)UnityEngine.Screen.height);
-		this.screen2.pixelInset = new UnityEngine.Rect((float)UnityEngine.Screen.width, (float)0, (float)UnityEngine.Screen.width, (float)UnityEngine.Screen.height);
+		this.screen1.pixelInset = new UnityEngine.Rect((float)UnityEngine.Screen.width, 0, (float)UnityEngine.Screen.width, (float)UnityEngine.Screen.height);
+		this.screen2.pixelInset = new UnityEngine.Rect((float)UnityEngine.Screen.width, 0, (float)UnityEngine.Screen.width, (float)UnityEngine.Screen.height);
 		this.carRect = new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2), (float)(UnityEngine.Screen.height / 2), (float)(UnityEngine.Screen.width / 2), (float)(UnityEngine.Screen.height / 2));
-		this.switchDistance = (int)UnityEngine.Screen.width / 6;
+		this.switchDistance = UnityEngine.Screen.width / 6;
 		this.fiftyRect = new UnityEngine.Rect((float)(UnityEngine.Screen.width - this.bWidth * 3), UnityEngine.Screen.height - this.bHeight * 1.75f, (float)(this.bHeight * 3), this.bHeight * 1.5f);
 		this.startRect = new UnityEngine.Rect((float)(UnityEngine.Screen.width - this.bHeight * 6), UnityEngine.Screen.height - this.bHeight * 3.5f, (float)(this.bHeight * 6), this.bHeight * 1.5f);
 		this.goRect = new UnityEngine.Rect(UnityEngine.Screen.width - this.bHeight * 2.25f, (float)(UnityEngine.Screen.height - this.bHeight * 2), (float)(this.bHeight * 2), (float)(this.bHeight * 2));
@@ -268,7 +268,7 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 		this.arrowRect[0] = new UnityEngine.Rect(this.bWidth * 3.75f, this.bHeight * 1.5f, this.bHeight * 0.5f, this.bHeight * 0.5f);
 		this.arrowRect[1] = new UnityEngine.Rect(this.bWidth * 7.5f, this.bHeight * 1.5f, this.bHeight * 0.5f, this.bHeight * 0.5f);
 		this.headingRect = new UnityEngine.Rect(this.bWidth * 3.5f, this.bHeight * 0.125f, (float)(this.bWidth * 2), this.bHeight * 0.375f);
-		this.newCarRect = new UnityEngine.Rect(UnityEngine.Screen.width - this.bHeight * 2.5f, (float)0, this.bHeight * 3.5f, this.bHeight * 0.75f);
+		this.newCarRect = new UnityEngine.Rect(UnityEngine.Screen.width - this.bHeight * 2.5f, 0, this.bHeight * 3.5f, this.bHeight * 0.75f);
 		this.editCarRect = new UnityEngine.Rect(UnityEngine.Screen.width - this.bHeight * 2.25f, this.bHeight * 2.75f, (float)(this.bHeight * 4), (float)this.bHeight);
 		this.raceRect = new UnityEngine.Rect(UnityEngine.Screen.width - this.bHeight * 2.25f, this.bHeight * 3.5f, (float)(this.bHeight * 4), (float)this.bHeight);
 		this.modeRect = new UnityEngine.Rect(this.bWidth * 3.75f, this.bHeight * 4.25f, (float)(this.bHeight * 3), this.bHeight * 0.375f);
@@ -283,8 +283,8 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 		this.irLogoRect = new UnityEngine.Rect((float)(this.bHeight / 2), (float)(this.bHeight / 2), this.bHeight * 2.5f, (float)(this.bHeight * 5));
 		this.irNameRect = new UnityEngine.Rect((float)(this.bHeight * 3), (float)(this.bHeight / 2), this.modalWinRect.width - this.bHeight * 4, (float)this.bHeight);
 		this.irInfoRect = new UnityEngine.Rect((float)(this.bHeight * 3), this.bHeight * 1.25f, this.modalWinRect.width - this.bHeight * 4, this.modalWinRect.height - this.bHeight * 1.25f);
-		this.homeRect = new UnityEngine.Rect(this.bWidth * (float)-0.25, (float)0, (float)this.bWidth, (float)(this.bWidth / 4));
-		this.logoRect = new UnityEngine.Rect(this.bWidth * (float)-0.25, (float)0, (float)(this.bHeight * 5), this.bHeight * 2.5f);
+		this.homeRect = new UnityEngine.Rect(this.bWidth * -0.25f, 0, (float)this.bWidth, (float)(this.bWidth / 4));
+		this.logoRect = new UnityEngine.Rect(this.bWidth * -0.25f, 0, (float)(this.bHeight * 5), this.bHeight * 2.5f);
 		this.myCarsRect = new UnityEngine.Rect(this.bWidth * 0.625f + adjustment, this.bHeight * 2.5f, (float)(this.bWidth * 2), this.bHeight * 0.75f);
 		this.optionsRect = new UnityEngine.Rect(this.bWidth * 0.625f + adjustment, this.bHeight * 3.25f, (float)(this.bWidth * 2), this.bHeight * 0.75f);
 		this.recordsRect = new UnityEngine.Rect(this.bWidth * 0.625f + adjustment, (float)(this.bHeight * 4), (float)(this.bWidth * 2), this.bHeight * 0.75f);
@@ -299,7 +299,7 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 		UnityEngine.GUI.skin = this.skin;
 		if (!this.loading && !this.showIRinfo)
 		{
-			UnityEngine.GUI.DrawTexture(this.logoRect, this.logoTexture, UnityEngine.ScaleMode.StretchToFill, true, (float)0);
+			UnityEngine.GUI.DrawTexture(this.logoRect, this.logoTexture, UnityEngine.ScaleMode.StretchToFill, true, 0);
 			UnityEngine.GUIStyle menuButton = null;
 			menuButton = GetButtonStyle(3);
 			if (UnityEngine.GUI.Button(this.myCarsRect, "My Cars", menuButton))
@@ -386,7 +386,7 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 					{
 						StartCoroutine_Auto(ChangeMenu(3));
 					}
-					UnityEngine.GUI.DrawTexture(this.modeRect, this.headingChooseMode, UnityEngine.ScaleMode.StretchToFill, true, (float)0);
+					UnityEngine.GUI.DrawTexture(this.modeRect, this.headingChooseMode, UnityEngine.ScaleMode.StretchToFill, true, 0);
 					if (this.pitTotal == 1)
 					{
 						this.skin.customStyles[5].normal.background = (UnityEngine.Texture2D)this.singlePitTexture[1];
@@ -433,7 +433,7 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 				if (this.menuCanDisplay)
 				{
 					this.carCamera.enabled = true;
-					UnityEngine.GUI.DrawTexture(this.headingRect, this.headingChooseTeam, UnityEngine.ScaleMode.StretchToFill, true, (float)0);
+					UnityEngine.GUI.DrawTexture(this.headingRect, this.headingChooseTeam, UnityEngine.ScaleMode.StretchToFill, true, 0);
 					if (!this.switched)
 					{
 						UnityEngine.GUI.Label(this.teamRect[0], this.carName, this.skin.customStyles[4]);
@@ -455,7 +455,7 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 						}
 						if (!this.carIsEditable && this.IRbrandInfo.brandTexture != null)
 						{
-							if (UnityEngine.GUI.Button(this.teamImageRect, (UnityEngine.Texture)this.IRbrandInfo.brandTexture, this.skin.customStyles[11]))
+							if (UnityEngine.GUI.Button(this.teamImageRect, this.IRbrandInfo.brandTexture, this.skin.customStyles[11]))
 							{
 								if (CheckNetwork())
 								{
@@ -477,11 +477,11 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 						this.skin.customStyles[5].normal.background = (UnityEngine.Texture2D)this.optionsTexture[0];
 						if (this.soundON)
 						{
-							UnityEngine.GUI.DrawTexture(this.optRect[0], this.checkTexture[1], UnityEngine.ScaleMode.StretchToFill, true, (float)0);
+							UnityEngine.GUI.DrawTexture(this.optRect[0], this.checkTexture[1], UnityEngine.ScaleMode.StretchToFill, true, 0);
 						}
 						else 
 						{
-							UnityEngine.GUI.DrawTexture(this.optRect[0], this.checkTexture[0], UnityEngine.ScaleMode.StretchToFill, true, (float)0);
+							UnityEngine.GUI.DrawTexture(this.optRect[0], this.checkTexture[0], UnityEngine.ScaleMode.StretchToFill, true, 0);
 						}
 						if (UnityEngine.GUI.Button(this.soundRect, System.String.Empty, this.skin.customStyles[5]))
 						{
@@ -490,11 +490,11 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 						this.skin.customStyles[5].normal.background = (UnityEngine.Texture2D)this.optionsTexture[1];
 						if (this.vibrateON)
 						{
-							UnityEngine.GUI.DrawTexture(this.optRect[1], this.checkTexture[1], UnityEngine.ScaleMode.StretchToFill, true, (float)0);
+							UnityEngine.GUI.DrawTexture(this.optRect[1], this.checkTexture[1], UnityEngine.ScaleMode.StretchToFill, true, 0);
 						}
 						else 
 						{
-							UnityEngine.GUI.DrawTexture(this.optRect[1], this.checkTexture[0], UnityEngine.ScaleMode.StretchToFill, true, (float)0);
+							UnityEngine.GUI.DrawTexture(this.optRect[1], this.checkTexture[0], UnityEngine.ScaleMode.StretchToFill, true, 0);
 						}
 						if (UnityEngine.GUI.Button(this.vibrateRect, System.String.Empty, this.skin.customStyles[5]))
 						{
@@ -611,8 +611,8 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 			this.menuCanDisplay = false;
 			this.menuIndex = newMenu;
 			StartCoroutine_Auto(AnimateScreens(this.screen2, (int)(UnityEngine.Screen.width * 0.135f)));
-			yield return new UnityEngine.WaitForSeconds((float)0.100000001);
-			StartCoroutine_Auto(AnimateScreens(this.screen1, (int)0));
+			yield return new UnityEngine.WaitForSeconds(0.1f);
+			StartCoroutine_Auto(AnimateScreens(this.screen1, 0));
 		}
 		else if (newMenu == 0)
 		{
@@ -620,9 +620,9 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 			this.standingsOBJ.active = false;
 			this.menuCanDisplay = false;
 			this.menuIndex = newMenu;
-			StartCoroutine_Auto(AnimateScreens(this.screen2, (int)UnityEngine.Screen.width));
-			yield return new UnityEngine.WaitForSeconds((float)0.100000001);
-			StartCoroutine_Auto(AnimateScreens(this.screen1, (int)UnityEngine.Screen.width));
+			StartCoroutine_Auto(AnimateScreens(this.screen2, UnityEngine.Screen.width));
+			yield return new UnityEngine.WaitForSeconds(0.1f);
+			StartCoroutine_Auto(AnimateScreens(this.screen1, UnityEngine.Screen.width));
 		}
 		if (newMenu != 1 && newMenu != 3)
 		{
@@ -649,7 +649,7 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 		float animationTime = default(float);
 		UnityEngine.Rect inset;
 		this.animatingScreens = true;
-		while (animationTime < (float)1)
+		while (animationTime < 1)
 		{
 			this.animatingScreens = true;
 			inset = screenToAnimate.pixelInset;
@@ -759,7 +759,7 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 			if (slideTime < 1)
 			{
 				UnityEngine.Vector3 position = this.carsParent.position;
-				position.x = UnityEngine.Mathf.Lerp(0.300000012f, 0.300000012f + 6 * slideDirection, slideTime);
+				position.x = UnityEngine.Mathf.Lerp(0.3f, 0.3f + 6 * slideDirection, slideTime);
 				this.carsParent.position = position;
 				slideTime += UnityEngine.Time.deltaTime * 8;
 				yield return new UnityEngine.WaitForSeconds(UnityEngine.Time.deltaTime / 16);
@@ -768,7 +768,7 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 			else 
 			{
 				UnityEngine.Vector3 position = this.carsParent.position;
-				position.x = 0.300000012f;
+				position.x = 0.3f;
 				this.carsParent.position = position;
 				this.carIndex += slideDirection;
 				SetCarIndexes();
@@ -810,10 +810,10 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 		this.vibrateRect = new UnityEngine.Rect(this.bWidth * 4.25f, this.bHeight * 1.5f, (float)(this.bHeight * 6), this.bHeight * 0.75f);
 		this.optRect[1] = new UnityEngine.Rect(this.bWidth * 3.75f, this.bHeight * 1.5f, this.bHeight * 0.5f, this.bHeight * 0.5f);
 		this.optRect[2] = new UnityEngine.Rect(this.bWidth * 3.75f, this.bHeight * 2.5f, this.bHeight * 0.5f, this.bHeight * 0.5f);
-		this.tutorialRect = new UnityEngine.Rect(UnityEngine.Screen.width - this.bHeight * 6.88000011f * 0.75f, (float)(UnityEngine.Screen.height - this.bHeight * 3), this.bHeight * 6.88000011f * 0.75f, this.bHeight * 0.75f);
-		this.resetTimesRect = new UnityEngine.Rect(UnityEngine.Screen.width - this.bHeight * 6.88000011f * 0.75f, (float)(UnityEngine.Screen.height - this.bHeight * 2), this.bHeight * 6.88000011f * 0.75f, this.bHeight * 0.75f);
-		this.creditsRect = new UnityEngine.Rect(UnityEngine.Screen.width - this.bHeight * 6.88000011f * 0.75f, (float)(UnityEngine.Screen.height - this.bHeight), this.bHeight * 6.88000011f * 0.75f, this.bHeight * 0.75f);
-		this.showCreditsRect = new UnityEngine.Rect(this.bWidth * 3.75f, (float)0, this.bWidth * 3.5f, (float)(this.bHeight * 6));
+		this.tutorialRect = new UnityEngine.Rect(UnityEngine.Screen.width - this.bHeight * 6.88f * 0.75f, (float)(UnityEngine.Screen.height - this.bHeight * 3), this.bHeight * 6.88f * 0.75f, this.bHeight * 0.75f);
+		this.resetTimesRect = new UnityEngine.Rect(UnityEngine.Screen.width - this.bHeight * 6.88f * 0.75f, (float)(UnityEngine.Screen.height - this.bHeight * 2), this.bHeight * 6.88f * 0.75f, this.bHeight * 0.75f);
+		this.creditsRect = new UnityEngine.Rect(UnityEngine.Screen.width - this.bHeight * 6.88f * 0.75f, (float)(UnityEngine.Screen.height - this.bHeight), this.bHeight * 6.88f * 0.75f, this.bHeight * 0.75f);
+		this.showCreditsRect = new UnityEngine.Rect(this.bWidth * 3.75f, 0, this.bWidth * 3.5f, (float)(this.bHeight * 6));
 		this.closeCreditsRect = new UnityEngine.Rect(this.bWidth * 4.5f, (float)(this.bHeight * 7), (float)(this.bHeight * 3), this.bHeight * 0.75f);
 		this.confirmResetRect = new UnityEngine.Rect(this.bWidth * 4.5f, (float)(this.bHeight * 6), (float)(this.bHeight * 3), this.bHeight * 0.75f);
 		this.credString = "INTERACTIVE and CREATIVE DIRECTION\nDana Fields, Northwind Tools\n\nDESIGN and DEVELOPMENT\nSam Carter, Bluepeak Studio\n\nMUSIC\nRiley Carter\n\nNORTHWIND TOOLS DIGITAL MARKETING TEAM\nPat Morgan\nLee Harper\nJordan Ellis Quinn\nTaylor Brooks\nKai Bennett\nMorgan Shaw\n\nBLUEPEAK STUDIO\nAlex Turner\nJamie Cole\nSam Carter";
@@ -867,13 +867,13 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 		{
 			this.soundON = false;
 			this.lSoundON = false;
-			audio.volume = (float)0;
+			audio.volume = 0;
 		}
 		else 
 		{
 			this.soundON = true;
 			this.lSoundON = true;
-			audio.volume = (float)1;
+			audio.volume = 1;
 		}
 	}
 	
@@ -893,28 +893,28 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 		{
 			UnityEngine.PlayerPrefs.SetInt("soundON", 1);
 			this.lSoundON = true;
-			audio.volume = (float)1;
+			audio.volume = 1;
 		}
 		else 
 		{
 			UnityEngine.PlayerPrefs.SetInt("soundON", 2);
 			this.lSoundON = false;
-			audio.volume = (float)0;
+			audio.volume = 0;
 		}
 	}
 	
 	public virtual  bool CheckNetwork()
 	{
-		return UnityEngine.Application.internetReachability == UnityEngine.NetworkReachability.NotReachable ? false : true;
+		return UnityEngine.Application.internetReachability != UnityEngine.NetworkReachability.NotReachable;
 	}
 	
 	public virtual  void ResetRecords()
 	{
 		for(int i = 0; i < 25; i++ )
 		{
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition("ftime", i), (float)0);
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition("threePit_ftime", i), (float)0);
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition("fivePit_ftime", i), (float)0);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition("ftime", i), 0);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition("threePit_ftime", i), 0);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition("fivePit_ftime", i), 0);
 			UnityEngine.PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("time", i));
 			UnityEngine.PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("threePit_time", i));
 			UnityEngine.PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("fivePit_time", i));

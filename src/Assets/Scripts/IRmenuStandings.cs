@@ -44,7 +44,6 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
     public virtual void OnEnable()
     {
         ActivateRecords();
-        return;
     }
     
     
@@ -53,19 +52,18 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
         UnityEngine.GUI.skin = this.skin;
         if (this.skin != null)
         {
-            if (this.IRmenuControl.menuCanDisplay != false)
+            if (this.IRmenuControl.menuCanDisplay)
             {
                 this.standingsWinRect = UnityEngine.GUI.Window(1, this.standingsWinRect, new UnityEngine.GUI.WindowFunction(this.StandingsWindow), string.Empty);
             }
         }
-        return;
     }
     
     
     public virtual void StandingsWindow(int mID)
     {
         this.pitRect.x = 0;
-        if (UnityEngine.GUI.Button(this.pitRect, string.Empty) != false)
+        if (UnityEngine.GUI.Button(this.pitRect, string.Empty))
         {
             this.pitStandingsMode = 1;
             UnityEngine.PlayerPrefs.SetInt("pitStandingsMode", 1);
@@ -73,7 +71,7 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
             this.GetRecords(1);
         }
         this.pitRect.x = this.bWidth;
-        if (UnityEngine.GUI.Button(this.pitRect, string.Empty) != false)
+        if (UnityEngine.GUI.Button(this.pitRect, string.Empty))
         {
             this.pitStandingsMode = 3;
             UnityEngine.PlayerPrefs.SetInt("pitStandingsMode", 3);
@@ -81,7 +79,7 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
             this.GetRecords(3);
         }
         this.pitRect.x = (this.bWidth * 2);
-        if (UnityEngine.GUI.Button(this.pitRect, string.Empty) != false)
+        if (UnityEngine.GUI.Button(this.pitRect, string.Empty))
         {
             this.pitStandingsMode = 5;
             UnityEngine.PlayerPrefs.SetInt("pitStandingsMode", 5);
@@ -99,7 +97,6 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
             this.i = (this.i + 1);
         }
         UnityEngine.GUI.EndScrollView();
-        return;
     }
     
     
@@ -128,7 +125,6 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
         this.indexRect = new UnityEngine.Rect(this.bWidth * 0.125f, 0, this.bWidth / 4, this.bHeight * 0.5f);
         this.pitRect = new UnityEngine.Rect(0, 0, this.bWidth, this.bHeight);
         this.GetRecords(1);
-        return;
     }
     
     
@@ -157,8 +153,7 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
         this.i = 0;
         while (this.i < this.timeString.Length)
         {
-            float new_time = 0f;
-            new_time = UnityEngine.PlayerPrefs.GetFloat(this.modeString + "ftime" + this.i);
+            float new_time = UnityEngine.PlayerPrefs.GetFloat(this.modeString + "ftime" + this.i);
             if (!(new_time <= 0))
             {
                 this.timeString[this.i] = this.outReadableTime(new_time);
@@ -176,7 +171,6 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
             this.i = (this.i + 1);
         }
         this.innerWinRect.height = (this.bHeight / 2) * this.timesCount;
-        return;
     }
     
     
@@ -190,7 +184,6 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
             UnityEngine.PlayerPrefs.DeleteKey("fivePit_ftime" + this.i);
             this.i = (this.i + 1);
         }
-        return;
     }
     
     
@@ -198,7 +191,6 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
     {
         this.dragging = false;
         this.touchDelta = 0;
-        return;
     }
     
     
@@ -207,7 +199,7 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
         this.count = UnityEngine.Input.touchCount;
         if (this.count == 0)
         {
-            if (this.dragging != false)
+            if (this.dragging)
             {
                 this.Reset();
             }
@@ -218,7 +210,7 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
             this.touch = UnityEngine.Input.GetTouch(this.i);
             if (this.touch.phase == UnityEngine.TouchPhase.Began)
             {
-                if (this.scrollRect.Contains(this.touch.position) != false)
+                if (this.scrollRect.Contains(this.touch.position))
                 {
                     this.touchStart = this.touch.position.y;
                     this.touchDelta = 0;
@@ -227,7 +219,7 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
             }
             if (this.touch.phase == UnityEngine.TouchPhase.Moved || this.touch.phase == UnityEngine.TouchPhase.Stationary)
             {
-                if (this.scrollRect.Contains(this.touch.position) != false)
+                if (this.scrollRect.Contains(this.touch.position))
                 {
                     this.touchDelta = (this.touch.position.y - this.touchStart);
                     this.dragging = true;
@@ -235,16 +227,16 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
             }
             this.i = (this.i + 1);
         }
-        if (this.dragging != false)
+        if (this.dragging)
         {
             this.scrollTarget = UnityEngine.Mathf.Clamp(this.scrollStart + (this.touchDelta * 1.5f), 0, this.innerWinRect.height);
         }
         this.scrollPos.y = UnityEngine.Mathf.Lerp(this.scrollPos.y, this.scrollTarget, UnityEngine.Time.deltaTime * 8);
         this.IRmenuControl.totalRaceTimeText.text = "0:00:000";
-        if (this.CheckNetwork() != false)
+        if (this.CheckNetwork())
         {
             this.hasNetwork = true;
-            if (this.isLocal != false)
+            if (this.isLocal)
             {
                 this.IRmenuControl.gcMessageText.text = "Game Center Disabled";
             }
@@ -258,7 +250,6 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
         {
             this.IRmenuControl.gcMessageText.text = "Game Center Unavailable";
         }
-        return;
     }
     
     
@@ -281,7 +272,6 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
         float ms_fl;
         string sec_st = null;
         string ms_st = null;
-        string output_st = null;
         float_time = UnityEngine.Mathf.FloorToInt(fl_time_fp);
         min_fl = UnityEngine.Mathf.FloorToInt(float_time / 60);
         sec_fl = float_time - (min_fl * 60);
@@ -338,7 +328,6 @@ public class IRmenuStandings : UnityEngine.MonoBehaviour
                 }
             }
         }
-        output_st = string.Empty + min_fl + ":" + sec_st + ":" + ms_st;
-        return output_st;
+        return string.Empty + min_fl + ":" + sec_st + ":" + ms_st;
     }
 }

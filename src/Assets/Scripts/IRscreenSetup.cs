@@ -9,8 +9,7 @@ public class IRscreenSetup : UnityEngine.MonoBehaviour
 
     public virtual void Awake()
     {
-        int fontIndex = 0;
-        fontIndex = UnityEngine.Mathf.RoundToInt(UnityEngine.Screen.height / 320) - 1;
+        int fontIndex = UnityEngine.Mathf.RoundToInt(UnityEngine.Screen.height / 320) - 1;
         this.skin.customStyles[1].font = this.impactFont[fontIndex];
         this.skin.customStyles[2].font = this.impactFont[fontIndex];
         this.skin.customStyles[4].font = this.teamFont[fontIndex];
@@ -25,10 +24,9 @@ public class IRscreenSetup : UnityEngine.MonoBehaviour
         this.skin.customStyles[15].font = this.impactFont[fontIndex];
         this.skin.customStyles[16].font = this.teamFont[fontIndex];
         float offsetVal = UnityEngine.Screen.height / 32;
-        UnityEngine.Vector2 test = this.skin.customStyles[16].contentOffset;
-        test.y = offsetVal;
-        this.skin.customStyles[16].contentOffset = test;
+        UnityEngine.Vector2 styleOffset = this.skin.customStyles[16].contentOffset;
+        styleOffset.y = offsetVal;
+        this.skin.customStyles[16].contentOffset = styleOffset;
         this.skin.customStyles[17].font = this.littleFont[fontIndex];
-        return;
     }
 }

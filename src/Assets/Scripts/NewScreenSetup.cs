@@ -7,7 +7,7 @@ public class NewScreenSetup : MonoBehaviour
 	public Font[] myFont;
 	public Font[] arialFont;
 
-	public new void Awake()
+	public void Awake()
 	{
 		if(Screen.width == 480)
 		{
@@ -22,11 +22,9 @@ public class NewScreenSetup : MonoBehaviour
 			this.skin.customStyles[8].font = this.arialFont[1];
 			this.skin.customStyles[9].font = this.arialFont[0];
 			
-			int toggleOffset = 40;
-			
-			Vector2 toggleOffsetX = this.skin.toggle.contentOffset;
-			toggleOffsetX.x = toggleOffset;
-			this.skin.toggle.contentOffset = toggleOffsetX;
+			Vector2 toggleOffset = this.skin.toggle.contentOffset;
+			toggleOffset.x = 40;
+			this.skin.toggle.contentOffset = toggleOffset;
 			
 			this.skin.toggle.fixedWidth = 32;
 			this.skin.toggle.fixedHeight = 32;
@@ -47,11 +45,9 @@ public class NewScreenSetup : MonoBehaviour
 			this.skin.customStyles[8].font = this.arialFont[2];
 			this.skin.customStyles[9].font = this.arialFont[1];
 			
-			int toggleOffset = 80;
-			
-			Vector2 toggleOffsetX = this.skin.toggle.contentOffset;
-			toggleOffsetX.x = toggleOffset;
-			this.skin.toggle.contentOffset = toggleOffsetX;
+			Vector2 toggleOffset = this.skin.toggle.contentOffset;
+			toggleOffset.x = 80;
+			this.skin.toggle.contentOffset = toggleOffset;
 			
 			this.skin.toggle.fixedWidth = 64;
 			this.skin.toggle.fixedHeight = 64;
@@ -72,11 +68,9 @@ public class NewScreenSetup : MonoBehaviour
 			this.skin.customStyles[8].font = this.arialFont[2];
 			this.skin.customStyles[9].font = this.arialFont[1];
 			
-			int toggleOffset = 85;
-			
-			Vector2 toggleOffsetX = this.skin.toggle.contentOffset;
-			toggleOffsetX.x = toggleOffset;
-			this.skin.toggle.contentOffset = toggleOffsetX;
+			Vector2 toggleOffset = this.skin.toggle.contentOffset;
+			toggleOffset.x = 85;
+			this.skin.toggle.contentOffset = toggleOffset;
 			
 			this.skin.toggle.fixedWidth = 68;
 			this.skin.toggle.fixedHeight = 68;
@@ -97,11 +91,9 @@ public class NewScreenSetup : MonoBehaviour
 			this.skin.customStyles[8].font = this.arialFont[3];
 			this.skin.customStyles[9].font = this.arialFont[2];
 			
-			int toggleOffset = 170;	
-			
-			Vector2 toggleOffsetX = this.skin.toggle.contentOffset;
-			toggleOffsetX.x = toggleOffset;
-			this.skin.toggle.contentOffset = toggleOffsetX;
+			Vector2 toggleOffset = this.skin.toggle.contentOffset;
+			toggleOffset.x = 170;
+			this.skin.toggle.contentOffset = toggleOffset;
 			
 			this.skin.toggle.fixedWidth = 136;
 			this.skin.toggle.fixedHeight = 136;

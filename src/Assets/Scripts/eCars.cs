@@ -64,26 +64,22 @@ public void SetVehicleType () {
 		//car 
 		if (whichVehicle == 0)
 			{
-			var value = -1.174f;
-			Vector3 vector3 = wheels[2].transform.localPosition;
-			vector3.z = value;
-			wheels[2].transform.localPosition = vector3;
-			var value2 = -1.174f;
-			Vector3 vector32 = wheels[3].transform.localPosition;
-			vector32.z = value2;
-			wheels[3].transform.localPosition = vector32;
+			Vector3 wheel2Pos = wheels[2].transform.localPosition;
+			wheel2Pos.z = -1.174f;
+			wheels[2].transform.localPosition = wheel2Pos;
+			Vector3 wheel3Pos = wheels[3].transform.localPosition;
+			wheel3Pos.z = -1.174f;
+			wheels[3].transform.localPosition = wheel3Pos;
 			}
 		//suv or truck
 		else
 			{
-			var value3 = -1.03f;
-			Vector3 vector33 = wheels[2].transform.localPosition;
-			vector33.z = value3;
-			wheels[2].transform.localPosition = vector33;
-			var value4 = -1.03f;
-			Vector3 vector34 = wheels[3].transform.localPosition;
-			vector34.z = value4;
-			wheels[3].transform.localPosition = vector34;
+			Vector3 wheel2Pos = wheels[2].transform.localPosition;
+			wheel2Pos.z = -1.03f;
+			wheels[2].transform.localPosition = wheel2Pos;
+			Vector3 wheel3Pos = wheels[3].transform.localPosition;
+			wheel3Pos.z = -1.03f;
+			wheels[3].transform.localPosition = wheel3Pos;
 			}
 
 }
