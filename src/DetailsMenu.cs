@@ -54,19 +54,18 @@ public class DetailPicker : MonoBehaviour {
 		if (pickingDetail) {
 			GUI.skin = skin;
 			scrollPos = GUI.BeginScrollView(outerWinRect, scrollPos, innerWinRect);
-			for (int index2 = 0; index2 < sheetCount; index2 += 1) {
-				sheetRect.y = ((bHeight * 1.125f) * index2);
+			for (int sheet = 0; sheet < sheetCount; sheet += 1) {
+				sheetRect.y = ((bHeight * 1.125f) * sheet);
 				GUIStyle buttonStyle;
-				buttonStyle = null;
-				if (index2 == sheetIndex) {
+				if (sheet == sheetIndex) {
 					buttonStyle = skin.customStyles[0];
 				}
 				else {
 					buttonStyle = skin.customStyles[1];
 				}
-				if (GUI.Button(sheetRect, StickerSheet[index2].sheetName, buttonStyle)) {
+				if (GUI.Button(sheetRect, StickerSheet[sheet].sheetName, buttonStyle)) {
 					this.SoundControl.PlaySound(0);
-					sheetIndex = index2;
+					sheetIndex = sheet;
 					ChangeSticker(stickerIndex);
 				}
 			}
@@ -213,7 +212,7 @@ public class DetailsMenu : MonoBehaviour {
 		}
 	}
 	public void OnGUI() {
-		int num;
+		int optHeight;
 		if (this.EditMenu.editMode == 2) {
 			GUI.skin = skin;
 			if (menuIndex > 1) {
@@ -263,18 +262,18 @@ public class DetailsMenu : MonoBehaviour {
 				}
 				GUI.EndScrollView();
 				if (layerOptionsShown) {
-					num = (int)(((bHeight * 0.375f) + ((bHeight * 1.125f) * layerIndex)) - scrollPos.y);
-					if (num > 0 && num < (bHeight * 6)) {
-						for (int index2 = 0; index2 < 2; index2 += 1) {
-							layerOptionsRect[index2].y = num;
-							if (GUI.Button(layerOptionsRect[index2], optString[index2], skin.customStyles[1])) {
+					optHeight = (int)(((bHeight * 0.375f) + ((bHeight * 1.125f) * layerIndex)) - scrollPos.y);
+					if (optHeight > 0 && optHeight < (bHeight * 6)) {
+						for (int optIndex = 0; optIndex < 2; optIndex += 1) {
+							layerOptionsRect[optIndex].y = optHeight;
+							if (GUI.Button(layerOptionsRect[optIndex], optString[optIndex], skin.customStyles[1])) {
 								this.SoundControl.PlaySound(0);
-								DoLayerOption(index2, layerIndex);
+								DoLayerOption(optIndex, layerIndex);
 							}
 						}
-						layerOptionsRect[2].y = num;
-						layerOptionsRect[3].y = num;
-						layerOptionsRect[4].y = num;
+						layerOptionsRect[2].y = optHeight;
+						layerOptionsRect[3].y = optHeight;
+						layerOptionsRect[4].y = optHeight;
 						if (GUI.Button(layerOptionsRect[2], string.Empty, skin.customStyles[9])) {
 							this.SoundControl.PlaySound(0);
 							DoLayerOption(2, layerIndex);
@@ -303,7 +302,6 @@ public class DetailsMenu : MonoBehaviour {
 		}
 	}
 	public void DoMyWindow(int windowID) {
-		bool isText;
 		if (windowID == 2) {
 			if (layerCount < layerMax) {
 				winString = "Copy Options";
@@ -311,8 +309,7 @@ public class DetailsMenu : MonoBehaviour {
 					this.SoundControl.PlaySound(2);
 					winString = string.Empty;
 					menuIndex = 0;
-					isText = IsTextLayer(layerIndex);
-					if (isText) {
+					if (IsTextLayer(layerIndex)) {
 						AddTextLayer(true, 0, layerIndex, layerCount);
 					}
 					else {
@@ -323,8 +320,7 @@ public class DetailsMenu : MonoBehaviour {
 					this.SoundControl.PlaySound(2);
 					winString = string.Empty;
 					menuIndex = 0;
-					isText = IsTextLayer(layerIndex);
-					if (isText) {
+					if (IsTextLayer(layerIndex)) {
 						AddTextLayer(true, 1, layerIndex, layerCount);
 					}
 					else {
@@ -364,9 +360,8 @@ public class DetailsMenu : MonoBehaviour {
 	}
 	public bool IsTextLayer(int lIndex) {
 		LayerControl layerCTRL;
-		layerCTRL = null;
 		layerCTRL = ((LayerControl)(myLayer[lIndex].GetComponent("LayerControl")));
-		return (layerCTRL.isText ? true : false);
+		return layerCTRL.isText;
 	}
 	public void AddTextLayer(bool isCopy, int doMirror, int copiedLayersIndex, int oldLayerCount) {
 		layerCount = (oldLayerCount + 1);

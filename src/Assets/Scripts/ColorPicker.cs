@@ -24,7 +24,7 @@ public class ColorPicker : MonoBehaviour
 	
 	public string[] colorLabels;
 	
-	public new void Start()
+	public void Start()
 	{
 		this.SoundControl = (SoundControl) GameObject.FindWithTag("soundCTRL").GetComponent("SoundControl");	
 		this.bWidth = Screen.width / 8;
@@ -39,7 +39,7 @@ public class ColorPicker : MonoBehaviour
 		this.applyRect = new Rect(this.bWidth/4,Screen.height-(this.bHeight*1.5f),this.bWidth*1.5f,this.bHeight*1.125f);
 	}
 	
-	public new void OnGUI()
+	public void OnGUI()
 	{
 		GUI.skin = this.skin;
 		
@@ -62,7 +62,7 @@ public class ColorPicker : MonoBehaviour
 		}
 	}
 	
-	public new void DoColorPick(int cID)
+	public void DoColorPick(int cID)
 	{
 		this.cRect.y = this.bWidth/4;
 		for(int cI=0;cI<this.colorF.Length;cI++)
@@ -80,7 +80,7 @@ public class ColorPicker : MonoBehaviour
 		this.newColor = new Color(this.colorF[0],this.colorF[1],this.colorF[2],1);
 	}
 	
-	public new void ActivatePicker(bool isBase, Color oColor)
+	public void ActivatePicker(bool isBase, Color oColor)
 	{
 		this.colorF[0] = oColor.r;
 		this.colorF[1] = oColor.g;

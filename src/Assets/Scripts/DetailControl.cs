@@ -65,7 +65,7 @@ public class DetailControl : MonoBehaviour
 	
 	private SoundControl SoundControl;
 	
-	public new void Start()
+	public void Start()
 	{
 		this.SoundControl = (SoundControl) GameObject.FindWithTag("soundCTRL").GetComponent("SoundControl");
 		this.bWidth = Screen.width / 8;
@@ -145,7 +145,7 @@ public class DetailControl : MonoBehaviour
 		this.flipRect = new Rect(this.bWidth*0.375f,this.bHeight*3.375f,this.bWidth*0.75f,this.bHeight*1.125f);
 	}
 	 
-	public new void NewDetail()
+	public void NewDetail()
 	{
 		this.eMode = 10;
 		this.PScamControl.locked = true;
@@ -155,13 +155,13 @@ public class DetailControl : MonoBehaviour
 		this.gettingDetail = true;
 	}
 	 
-	public new void SetGraphic(int leSheet, int leSticker)
+	public void SetGraphic(int leSheet, int leSticker)
 	{
 		this.LayerControl.SetMesh(leSheet,leSticker,true);
 		this.eMode = 0;
 	}
 	
-	public new void OnGUI()
+	public void OnGUI()
 	{	
 		if(this.showControls)
 		{
@@ -241,7 +241,7 @@ public class DetailControl : MonoBehaviour
 		}
 	}
 	
-	public new void DoLayerWindow(int windowID)
+	public void DoLayerWindow(int windowID)
 	{
 		if(windowID == 2)
 		{
@@ -576,7 +576,7 @@ public class DetailControl : MonoBehaviour
 		this.LayerControl.patDef = this.patDef;
 	}
 	
-	public new void NotifyBadWord()
+	public void NotifyBadWord()
 	{
 		this.isBad = true;
 		this.notifyCountdown = 2;
@@ -585,7 +585,7 @@ public class DetailControl : MonoBehaviour
 		this.StartCoroutine(this.DisplayBadWordNotification());
 	}
 	
-	public new IEnumerator DisplayBadWordNotification()
+	public IEnumerator DisplayBadWordNotification()
 	{
 		while(this.isBad)
 		{
@@ -601,7 +601,7 @@ public class DetailControl : MonoBehaviour
 		}
 	}
 	
-	public new void ShowControl(GameObject currentLayer)
+	public void ShowControl(GameObject currentLayer)
 	{
 			this.eMode = 0;
 					
@@ -626,7 +626,7 @@ public class DetailControl : MonoBehaviour
 				this.LayerControl.StartCoroutine(this.LayerControl.ShowLayerSelect(0.5f,true));
 	}
 	
-	public new void HideControl()
+	public void HideControl()
 	{
 		this.eMode = 0;
 		this.LayerControl.editing = false;

@@ -84,9 +84,7 @@ public class LayerControl : MonoBehaviour
 
     public virtual void GetDetailPicker()
     {
-        GameObject gOb = null;
-        gOb = GameObject.FindWithTag("detailPicker");
-        DetailPicker = (DetailPicker) gOb.GetComponent("DetailPicker");
+        DetailPicker = (DetailPicker) GameObject.FindWithTag("detailPicker").GetComponent("DetailPicker");
         myMaterial = renderer.material;
     }
 
@@ -100,12 +98,9 @@ public class LayerControl : MonoBehaviour
             {
                 if (myText == System.String.Empty) myText = "TEXT";
                 myTextMesh.text = myText;
-                var rot = 90;
-                Vector3 _locE1 = transform.localEulerAngles;
-                float _v1;
-                _locE1.y = _v1 = rot;
-                Vector3 _v2;
-                transform.localEulerAngles = _v2 = _locE1;
+                Vector3 angles = transform.localEulerAngles;
+                angles.y = 90;
+                transform.localEulerAngles = angles;
                 myRot = 90;
                 canColor = true;
                 isSet = true;
@@ -190,12 +185,9 @@ public class LayerControl : MonoBehaviour
             if (!hasColor)
             {
                 myColor = Color.black;
-                var rot = 90;
-                Vector3 _locE2 = transform.localEulerAngles;
-                float _v3;
-                _locE2.y = _v3 = rot;
-                Vector3 _v4;
-                transform.localEulerAngles = _v4 = _locE2;
+                Vector3 angles = transform.localEulerAngles;
+                angles.y = 90;
+                transform.localEulerAngles = angles;
                 myRot = 90;
             }
             myMaterial.color = myColor;

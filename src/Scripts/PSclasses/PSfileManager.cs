@@ -156,9 +156,7 @@ public class PSfileManager : MonoBehaviour
 	public virtual IEnumerator SaveCompleteCar()
 	{
 		//check that the car is in front of the camera, otherwise this breaks
-		int saveStage = 0;
-		saveStage = SaveTexture("userCar_Complete_");
-		yield return saveStage;
+		yield return SaveTexture("userCar_Complete_");
 		
 		//set split colors
 		PScarControl.SaveColor(this.carIndex);
@@ -174,9 +172,7 @@ public class PSfileManager : MonoBehaviour
 	
 	public virtual IEnumerator SaveCompleteCrew(){
 		this.PScarName.ToggleCrewPlanes(true);
-		int crewStage = 0;
-		crewStage = SaveTexture("userCrew_Complete_");
-		yield return crewStage;
+		yield return SaveTexture("userCrew_Complete_");
 		this.PScarName.ToggleCrewPlanes(false);
 		this.PScontrol.menuIndex = 0;
 		thumbsLoaded = false;
@@ -226,11 +222,8 @@ public class PSfileManager : MonoBehaviour
         }
 		else
 		{
-			string buttonPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments),"Documents/buttonTexture_"+carIndex+".png"); 
-			string texturePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments),"Documents/"+fileName+carIndex+".png"); 
-			
-			buttonfilename = buttonPath;
-			filename = texturePath;
+			buttonfilename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments),"Documents/buttonTexture_"+carIndex+".png");
+			filename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments),"Documents/"+fileName+carIndex+".png");
 		}
 		//program will have to write out these texture files, even if the save was cancelled / texture was deleted
 		File.WriteAllBytes(filename,bytes);

@@ -119,7 +119,7 @@ public class PSmenus : MonoBehaviour
         tipBrect = new Rect(bWidth * 0.125f, Screen.height - bHeight * 1.3125f, bWidth * 0.75f, bHeight * 1.125f);
         zoomRect = new Rect(bWidth * 7, Screen.height - bHeight * 1.3125f, bWidth * 0.875f, bHeight * 1.125f);
 
-        winRect = new Rect(0, bHeight, Screen.width, Screen.height * 0.875f + 0);
+        winRect = new Rect(0, bHeight, Screen.width, Screen.height * 0.875f);
         savingRect = new Rect(0, 0, Screen.width, bHeight * 5);
 
         pRect[0] = new Rect(0, 0, Screen.width, bHeight * 1.5f);
@@ -213,7 +213,7 @@ public class PSmenus : MonoBehaviour
                 {
                     SoundControl.PlaySound(1);
                     StartCoroutine(DoLoad("MainMenu"));
-                };
+                }
 
                 if (PScamControl.zoomEnabled == true)
                 {

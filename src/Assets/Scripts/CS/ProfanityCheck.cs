@@ -12,10 +12,10 @@ public class ProfanityCheck : MonoBehaviour
         nameCheck = textString.ToLower();
 
         // any name containing this word is rejected outright
-        int test123 = 0;
+        int rejected = 0;
         if (nameCheck.Contains("fuck"))
         {
-            test123 = 1;
+            rejected = 1;
         }
         else
         {
@@ -25,13 +25,13 @@ public class ProfanityCheck : MonoBehaviour
                 curlength = 0;
                 int foundspot;
                 foundspot = 0;
-                string charge = null;
+                string adjacentChar = null;
                 if (nameCheck.Contains(words[w]))
                 {
                     if (nameCheck.Length == words[w].Length)
                     {
                         // if the name is the bad word exactly, NO DICE!
-                        test123 = 1;
+                        rejected = 1;
                         break;
                     }
                     else if (nameCheck.Contains(words[w] + " "))
@@ -41,17 +41,17 @@ public class ProfanityCheck : MonoBehaviour
                         if (foundspot == 0)
                         {
                             // yep the cursed word is at the beginning of the string, NO DICE!
-                            test123 = 1;
+                            rejected = 1;
                             break;
                         }
                         else
                         {
                             // let's see if there is a space before the cursed word
-                            charge = nameCheck.Substring(foundspot - 1, 1);
-                            if (charge == " ")
+                            adjacentChar = nameCheck.Substring(foundspot - 1, 1);
+                            if (adjacentChar == " ")
                             {
                                 // the cursed word is alone, NO DICE!
-                                test123 = 1;
+                                rejected = 1;
                                 break;
                             }
                         }
@@ -65,27 +65,27 @@ public class ProfanityCheck : MonoBehaviour
                         {
                             // nope the cursed word isn't at the end of the string
                             // let's see if there is a space after the cursed word
-                            charge = nameCheck.Substring(foundspot + 1, 1);
-                            if (charge == " ")
+                            adjacentChar = nameCheck.Substring(foundspot + 1, 1);
+                            if (adjacentChar == " ")
                             {
                                 // the cursed word is alone, NO DICE!
-                                test123 = 1;
+                                rejected = 1;
                                 break;
                             }
                         }
                         else
                         {
                             // yep the cursed word is at the end of the string, NO DICE!
-                            test123 = 1;
+                            rejected = 1;
                             break;
                         }
                     }
                 }
             }
         }
-        bool retr123 = false;
-        if(test123 == 1)
-            retr123 = true;
-        return retr123;
+        bool isProfane = false;
+        if(rejected == 1)
+            isProfane = true;
+        return isProfane;
     }
 }

@@ -38,7 +38,7 @@ public class PScarName : MonoBehaviour {
 	
 	public virtual void Start () 
 	{
-	    SoundControl = (SoundControl)  GameObject.FindWithTag("soundCTRL").GetComponent("SoundControl");;
+	    SoundControl = (SoundControl)  GameObject.FindWithTag("soundCTRL").GetComponent("SoundControl");
 		TouchScreenKeyboard.hideInput = true;
 		
         bWidth = Screen.width / 8;
@@ -86,9 +86,8 @@ public class PScarName : MonoBehaviour {
 		stringRevert = nameDisplayString;
 		nameText.text = nameDisplayString;
 		
-		var thisPixOset = 275;
 		var thisOffset = nameText.pixelOffset;
-		thisOffset.y = thisPixOset;
+		thisOffset.y = 275;
 		nameText.pixelOffset = thisOffset;
 	}
 
@@ -103,26 +102,22 @@ public class PScarName : MonoBehaviour {
 		
 		if (doShow)
 		{
-			var something = 20;
 			var thisPos = renderCam.transform.position;
-			thisPos.x = something;
+			thisPos.x = 20;
 			renderCam.transform.position = thisPos;
 			
-			var something2 = 1;
 			var thisOff = carMaterial.mainTextureOffset;
-			thisOff.x = something2;
+			thisOff.x = 1;
 			carMaterial.mainTextureOffset = thisOff;
 		}
 		else
 		{
-			var something = 0;
 			var thisPos = renderCam.transform.position;
-			thisPos.x = something;
+			thisPos.x = 0;
 			renderCam.transform.position = thisPos;
 			
-			var something2 = 0;		
 			var thisOff = carMaterial.mainTextureOffset;
-			thisOff.x = something2;
+			thisOff.x = 0;
 			carMaterial.mainTextureOffset = thisOff;
 		}
 	}
@@ -206,16 +201,14 @@ public class PScarName : MonoBehaviour {
 		
 		if (nameDisplayString.Contains("\n"))
 		{
-			var thisPixOset = 278;
 			var thisOffset = nameText.pixelOffset;
-			thisOffset.y = thisPixOset;
+			thisOffset.y = 278;
 			nameText.pixelOffset = thisOffset;
 		}
 		else
 		{
-			var thisPixOset2 = 275;
 			var thisOffset2 = nameText.pixelOffset;
-			thisOffset2.y = thisPixOset2;
+			thisOffset2.y = 275;
 			nameText.pixelOffset = thisOffset2;
 
 		}
@@ -305,16 +298,14 @@ public class PScarName : MonoBehaviour {
 				
 				if (nameDisplayString.Contains("\n"))
 				{
-					var thisPixOset = 278;
 					var thisOffset = nameText.pixelOffset;
-					thisOffset.y = thisPixOset;
+					thisOffset.y = 278;
 					nameText.pixelOffset = thisOffset;
 				}
 				else
 				{
-					var thisPixOset2 = 275;
 					var thisOffset2 = nameText.pixelOffset;
-					thisOffset2.y = thisPixOset2;
+					thisOffset2.y = 275;
 					nameText.pixelOffset = thisOffset2;
 				}
 				nameText.text = nameDisplayString;
