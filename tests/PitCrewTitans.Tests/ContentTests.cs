@@ -8,7 +8,7 @@ using Xunit;
 
 namespace PitCrewTitans.Tests
 {
-    /// <summary>Issue 3: content from the stand-in content server (on loopback, reached through http_proxy) and from the documents folder.</summary>
+    /// <summary>Content from the stand-in content server (on loopback, reached through http_proxy) and from the documents folder.</summary>
     public sealed class ContentTests : IDisposable
     {
         const string About = "http://assets.example/thundergunPCT/PCTassets/About/";

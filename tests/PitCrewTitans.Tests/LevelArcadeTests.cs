@@ -8,7 +8,7 @@ using Xunit;
 
 namespace PitCrewTitans.Tests
 {
-    /// <summary>Issue 4: the pit stop (Level_Arcade), played by touches and clicks, and the rules it rests on.</summary>
+    /// <summary>The pit stop (Level_Arcade), played by touches and clicks, and the rules it rests on.</summary>
     public class LevelArcadeTests
     {
         static Game Arcade(int pitTotal = 1, int tutorial = 0, int pitCount = 0)

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace PitCrewTitans.Tests
 {
-    /// <summary>Issue 5: the paint shop, run as a player would through the PaintShop scene.</summary>
+    /// <summary>The paint shop, run as a player would through the PaintShop scene.</summary>
     public class PaintShopTests
     {
         static Game Shop(Action before = null)
