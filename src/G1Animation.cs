@@ -90,7 +90,7 @@ public class G1Animation : MonoBehaviour {
 					if (part == 19) {
 						onSwitch = true;
 					}
-					if (part == 20) StartCoroutine( part4() );
+					if (part == 20 && (part > oldPart || !onSwitch)) StartCoroutine( part4() );
 				}
 				else {
 					animation["Allwalk"].speed = (CarAnimation.pushspeed / 12);
@@ -184,6 +184,7 @@ public class G1Animation : MonoBehaviour {
 			yield break;
 		}
 		else if (onSwitch) {
+			oldPart = part;
 			animation.Blend("G1switch",0.5f,0.2f);
 			animation.Blend("G2walk",0.5f,0.2f);
 			Parent.animation.Play("g1Step2");

@@ -5,6 +5,7 @@ using System.Collections;
 public class G2Animation : MonoBehaviour {
 	public bool onSwitch;
 	public int Switch;
+	public int oldTank;
 	public int nstall;
 	public int ostall;
 	public GameObject[] handProp;
@@ -66,7 +67,7 @@ public class G2Animation : MonoBehaviour {
 				if (ostall != nstall) {
 					if (Gas.GasTank == 0) {StartCoroutine( part1() );}
 					if (Gas.GasTank == 1) {
-						onSwitch = true;
+						if (Gas.GasTank > oldTank) onSwitch = true;
 						StartCoroutine( part2() );
 					}
 					if (Gas.GasTank == 9) {
@@ -80,7 +81,7 @@ public class G2Animation : MonoBehaviour {
 					if (Gas.GasTank == 19) {
 						onSwitch = true;
 					}
-					if (Gas.GasTank == 20) StartCoroutine( part5() );
+					if (Gas.GasTank == 20 && (Gas.GasTank > oldTank || !onSwitch)) StartCoroutine( part5() );
 				}
 				else {
 					animation["Allwalk"].speed = ((CarAnimation.pushspeed / 12));
@@ -124,11 +125,11 @@ public class G2Animation : MonoBehaviour {
 			yield break;
 		}
 		if (onSwitch) {
+			onSwitch=false;
 			Parent.animation.Play("g2Step1");
 			animation.Play("G2walk");
 			yield return new WaitForSeconds(Parent.animation["g2Step1"].length);
 			animation.Play("G2place");
-			onSwitch=false;
 		}
 	}
 	
@@ -138,8 +139,9 @@ public class G2Animation : MonoBehaviour {
 		}
 		if (onSwitch) {
 			onSwitch = false;
-			yield return new WaitForSeconds((animation["G2pull1"].length + 0.1f));
+			oldTank = Gas.GasTank;
 			animation.Play( "G2pull1" );
+			yield return new WaitForSeconds((animation["G2pull1"].length + 0.1f));
 			handProp[0].renderer.enabled = false;
 			handProp[1].renderer.enabled = false;
 			
@@ -179,6 +181,7 @@ public class G2Animation : MonoBehaviour {
 			yield break;
 		}
 		else if (onSwitch) {
+			oldTank = Gas.GasTank;
 			Parent.animation.Play("g2Step4");
 			animation.Play("G2walk");
 			yield return new WaitForSeconds(Parent.animation["g2Step4"].length);

@@ -185,24 +185,22 @@ namespace PitCrewTitans.Tests
         }
 
         [Fact]
-        public void SponsorCarsAreDownloadedFromTheSecondLaunchAndAFailedDownloadWritesNothing()
+        public void SponsorCarsAreDownloadedOnTheFirstLaunchAndAFailedDownloadWritesNothing()
         {
             Put(Cars + "2.png", Png(Color.red));
             Put(Cars + "5.png", Png(new Color(0, 0, 1, 1)));
             using var g = new Game().Start("MainMenu");
-            g.Run("wait 0.5");
+            string printed = g.Run("wait 0.5");
             Assert.Equal(new[] { 1, 1 }, new[] { PlayerPrefs.GetInt("hasCar2"), PlayerPrefs.GetInt("hasCar22") });
-            Assert.Empty(Directory.GetFiles(g.Documents));
-            PlayerPrefs.SetInt("hasCar5", 1);
-            File.WriteAllBytes(Path.Combine(g.Documents, "elbetia_Car_5.png"), Png(new Color(0, 1, 0, 1)));
-            string printed = g.Run() + g.Start("MainMenu").Run("wait 0.5");
             var car = new Texture2D(1, 1);
             Assert.True(car.LoadImage(File.ReadAllBytes(Path.Combine(g.Documents, "elbetia_Car_2.png"))));
             Assert.Equal(Color.red, car.GetPixel(0, 0));
             Assert.Equal(2, PlayerPrefs.GetInt("userPref"));
             Assert.Contains("404 Not Found", printed);
             Assert.False(File.Exists(Path.Combine(g.Documents, "elbetia_Car_22.png")));
-            Assert.DoesNotContain("Downloading: 5", printed);
+            PlayerPrefs.SetInt("hasCar5", 1);
+            File.WriteAllBytes(Path.Combine(g.Documents, "elbetia_Car_5.png"), Png(new Color(0, 1, 0, 1)));
+            Assert.DoesNotContain("Downloading: 5", g.Start("MainMenu").Run("wait 0.5"));
             Assert.Empty(Engine.Errors);
         }
 

@@ -20,6 +20,13 @@ namespace PitCrewTitans.Tests
             return g.Start("Level_Arcade");
         }
 
+        /// <summary>The clip an animation shows at the end of each frame.</summary>
+        public class ClipSeen : MonoBehaviour
+        {
+            public System.Collections.Generic.List<string> seen = new System.Collections.Generic.List<string>();
+            public void LateUpdate() { seen.Add(animation.clip); }
+        }
+
         static GameObject Named(string name) { return Engine.Objects().First(o => o.name == name && o.active); }
 
         static Vector3 Seen(string name) { return Host.MainCamera().WorldToScreenPoint(Named(name).transform.position); }
@@ -287,8 +294,10 @@ namespace PitCrewTitans.Tests
         {
             using var g = Arcade();
             var clips = Engine.Objects().Where(o => o.GetComponent<Animation>() != null).GroupBy(o => o.name).ToDictionary(o => o.Key, o => o.First().GetComponent<Animation>().played);
+            ClipSeen pulling = Named("GasMan2").AddComponent<ClipSeen>();
             g.Run("wait 2.5");
             Pit(g);
+            Assert.Contains("G2pull1", pulling.seen); // shown for a frame at least, not run over at once
             Assert.Subset(clips["Car"].ToHashSet(), new[] { "Car Animation", "Car_Jack_R", "Car_Jack_L", "Car_OUT Animation" }.ToHashSet());
             Assert.Contains("CameraStep2", clips["MainCamera"]);
             Assert.Contains("G1take", clips["GasMan1"]);
@@ -298,9 +307,11 @@ namespace PitCrewTitans.Tests
             Assert.Contains("Xwipe", clips["WindshieldMan"]);
             Assert.Contains("PullTire", clips["FrontWheelMan"]);
             Assert.Contains("PullTire", clips["RearWheelMan"]);
-            Assert.Equal(2, clips["FrontTyreMan"].Count(c => c == "FTplaceTire")); // one tyre a side, each placed once
-            Assert.Equal(2, clips["RearTyreMan"].Count(c => c == "FTplaceTire"));
-            Assert.Equal(1, clips["GasMan1"].Count(c => c == "G1take"));
+            // each step played once: one tyre a side, each placed once
+            foreach (var (who, clip, times) in new[] { ("FrontTyreMan", "FTplaceTire", 2), ("RearTyreMan", "FTplaceTire", 2), ("GasMan1", "G1take", 1),
+                ("FrontWheelMan", "PullTire", 2), ("RearWheelMan", "PullTire", 2), ("FrontWheelManPath", "fwStep1", 1), ("FrontWheelManPath", "fwStep2", 1),
+                ("RearWheelManPath", "rwStep2", 1), ("GasMan1Path", "g1Step2", 1), ("GasMan2Path", "g2Step1", 1), ("GasMan2Path", "g2Step2", 1), ("GasMan2Path", "g2Step4", 1) })
+                Assert.Equal((who, clip, times), (who, clip, clips[who].Count(c => c == clip)));
             Assert.Contains("RaceBy", clips["PassingCar1"]);
             Assert.Contains("DriveBy", clips["PassingCar3"]);
             Assert.Empty(Engine.Errors);

@@ -247,7 +247,7 @@ namespace PitCrewTitans.Tests
             Assert.Equal(shown, Game.Find<IRmenuControl>().FormatNumber(number));
         }
 
-        static int Today { get { return DateTime.Today.DayOfYear; } }
+        static int Today { get { return (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay); } }
 
         [Fact]
         public void RatingPrompt_CountsLaunchesAndSetsThePromptDayAtTheTarget()
@@ -305,6 +305,7 @@ namespace PitCrewTitans.Tests
                 Assert.Equal(1, PlayerPrefs.GetInt("refusedRating"));
                 Assert.Equal("1.0", PlayerPrefs.GetString("ratedVersion"));
                 Assert.Equal(0, PlayerPrefs.GetInt("promptDay"));
+                Assert.Equal(0, PlayerPrefs.GetInt("launchCount"));
                 Assert.Empty(Application.OpenedURLs);
             }
         }

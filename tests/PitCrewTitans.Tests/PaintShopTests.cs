@@ -245,11 +245,11 @@ namespace PitCrewTitans.Tests
             g.Run("wait 1.2");
             Assert.Equal(string.Empty, text.myText);
             g.Click("EDIT TEXT");
-            g.Run("type Speedster Racing", "wait 0.1");
+            g.Run("type Speedster Racing Team Ltd", "wait 0.1");
             Assert.False(Game.Find<PScamControl>().keylocked);
             g.Click("DONE");
             Assert.True(g.Shows("1\nSpeedste..."));
-            Assert.Equal("Speedster Racing", text.myTextMesh.text);
+            Assert.Equal("Speedster Racing Tea", text.myTextMesh.text);
             Assert.Empty(Engine.Errors);
         }
 
@@ -461,6 +461,10 @@ namespace PitCrewTitans.Tests
             s.CopyScheme();
             Assert.Equal("Red Copy", PlayerPrefs.GetString("scheme_1_name"));
             Assert.False(PlayerPrefs.HasKey("scheme_2_name"));
+            Texture red = s.schemeMaterial.mainTexture;
+            s.ShowScheme(2);
+            g.Run("wait 0.1");
+            Assert.True(red == null); // the preview shown before is destroyed
         }
 
         [Fact]

@@ -250,9 +250,9 @@ public class CarAnimation : UnityEngine.MonoBehaviour
 				crewMaterial.mainTexture = tex;
 				crewMaterial.color = UnityEngine.Color.white;
 			}
-			www.Dispose();
-			www = null;
 		}
+		www.Dispose();
+		www = null;
 	}
 
 	public virtual void Update()

@@ -12,9 +12,9 @@ public class CarDownloads : UnityEngine.MonoBehaviour
 
 	public virtual void Start()
 	{
-		StartCoroutine(CheckFile());
 		UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("hasCar", 2), 1);
 		UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("hasCar", 22), 1);
+		StartCoroutine(CheckFile());
 	}
 
 	public virtual IEnumerator CheckFile()
@@ -39,6 +39,7 @@ public class CarDownloads : UnityEngine.MonoBehaviour
 				{
 					StartCoroutine(DownloadFile(p, docPath));
 				}
+				www.Dispose();
 			}
 			p++;
 		}
@@ -67,6 +68,7 @@ public class CarDownloads : UnityEngine.MonoBehaviour
 			print("Wrote bytes to: " + dPath);
 			UnityEngine.PlayerPrefs.SetInt("userPref", fileNumber);
 		}
+		www.Dispose();
 	}
 
 	public virtual void Main()

@@ -513,10 +513,10 @@ public class DetailControl : MonoBehaviour
 					this.keyboardUP = true;
 	
 					this.LayerControl.myText = this.keyboard.text;	
-					this.LayerControl.myTextMesh.text = this.LayerControl.myText;
+					if(this.LayerControl.myText.Length > 20)
+						this.LayerControl.myText = this.LayerControl.myText.Substring(0,20);
 					
-					if(this.layerText.Length > 20)
-						this.layerText = this.layerText.Substring(0,20);
+					this.LayerControl.myTextMesh.text = this.LayerControl.myText;
 					
 					if(this.keyboard.done)
 					{

@@ -34,9 +34,8 @@ public class IAPdownload : MonoBehaviour {
 		{
 			if (PlayerPrefs.HasKey("DLC_" + p))
 				packCount = packCount + 1;
-			else
-				packsCounted = true;
 		}
+		packsCounted = true;
 		StartCoroutine(DownloadPacks());
 	}
 	

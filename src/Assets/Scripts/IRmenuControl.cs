@@ -48,6 +48,8 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 					}
 					crewToLoadPath.Dispose();
 					crewToLoadPath = null;
+					if (this.irCrewTexture[this.totalCarCount] != crewTex)
+						Destroy(crewTex);
 					imageToLoadPath.LoadImageIntoTexture(tex);
 					this.irCarTexture[this.totalCarCount] = tex;
 					imageToLoadPath.Dispose();
@@ -59,6 +61,13 @@ public class IRmenuControl : UnityEngine.MonoBehaviour
 					this.teamColor[this.totalCarCount].g = UnityEngine.PlayerPrefs.GetFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("userCar_", i), ".color.g"));
 					this.teamColor[this.totalCarCount].b = UnityEngine.PlayerPrefs.GetFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition("userCar_", i), ".color.b"));
 					this.totalCarCount++;
+				}
+				else
+				{
+					crewToLoadPath.Dispose();
+					imageToLoadPath.Dispose();
+					Destroy(crewTex);
+					Destroy(tex);
 				}
 			}
 		}

@@ -16,7 +16,7 @@ public class RatingPrompt : MonoBehaviour
 	
 	private bool	shouldPrompt;
 	private System.DateTime	myDay;
-	private int	dayOfYear;
+	private int	dayNumber;
 	
 	private NetworkReachability	internets;
 	
@@ -178,11 +178,11 @@ public class RatingPrompt : MonoBehaviour
 		promptDay	=	PlayerPrefs.GetInt("promptDay"	);
 		
 		myDay 			=	System.DateTime.Today;
-		dayOfYear 	=	myDay.DayOfYear;
+		dayNumber 	=	(int)(myDay.Ticks / System.TimeSpan.TicksPerDay);
 		
 		if(promptDay != 0)
 		{
-			if	(dayOfYear	>=	promptDay)
+			if	(dayNumber	>=	promptDay)
 			{
 				promptString = pString[Random.Range(0,pString.Length	)];
 				
@@ -197,7 +197,7 @@ public class RatingPrompt : MonoBehaviour
 		
 		else
 		{
-			PlayerPrefs.SetInt("promptDay"	,	dayOfYear+1		);
+			PlayerPrefs.SetInt("promptDay"	,	dayNumber+1		);
 			
 			SaveData	();
 			
@@ -259,7 +259,7 @@ public class RatingPrompt : MonoBehaviour
 							skin.customStyles[9]))
 		{
 			
-			PlayerPrefs.SetInt("promptDay",		dayOfYear+3);
+			PlayerPrefs.SetInt("promptDay",		dayNumber+3);
 			
 			SaveData	();
 			
@@ -272,6 +272,7 @@ public class RatingPrompt : MonoBehaviour
 			
 			PlayerPrefs.SetString	(	"ratedVersion"	,	currentVersion	);
 			PlayerPrefs.SetInt		(	"refusedRating"	,	1	);
+			refusedRating	=	1	;
 			
 			PlayerPrefs.SetInt		(	"launchCount",	0);
 			PlayerPrefs.SetInt		(	"promptDay",		0);

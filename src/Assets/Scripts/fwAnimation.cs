@@ -5,7 +5,7 @@ using System.Collections;
 [Serializable]
 public class fwAnimation : MonoBehaviour
 {
-	public int part;
+	public int part, oldPart;
 	public float step1L;
 	
 	public  GameplayController GameplayController;
@@ -59,7 +59,7 @@ public class fwAnimation : MonoBehaviour
 				Wrench ();	
 			if(part==3)
 			{
-				onSwitch = true;
+				if (part > oldPart) onSwitch = true;
 				StartCoroutine (part3());
 			}
 			if(part==4)
@@ -70,14 +70,14 @@ public class fwAnimation : MonoBehaviour
 			}
 			if(part==5)
 			{
-				onSwitch = true;
+				if (part > oldPart) onSwitch = true;
 				StartCoroutine (part5());	
 			}
 			if (part==7)
 				Wrench ();
 			if(part==8)
 			{
-				onSwitch = true;
+				if (part > oldPart) onSwitch = true;
 				StartCoroutine (part8());	
 			}
 			if(part==9)
@@ -109,6 +109,7 @@ public class fwAnimation : MonoBehaviour
 			yield break;
 		if (onSwitch)
 		{	
+			onSwitch = false;
 			Parent.animation.Play ("fwStep1");
 			animation.Play ("RunWwrench");
 			yield return new  WaitForSeconds(.6f);
@@ -116,8 +117,6 @@ public class fwAnimation : MonoBehaviour
 			animation.CrossFade ("IdleWwrench",.3f);
 			yield return new  WaitForSeconds(.3f); 
 			animation.Play ("IdleWwrench");
-
-			onSwitch = false;	
 		}
 	}
 	
@@ -129,6 +128,7 @@ public class fwAnimation : MonoBehaviour
 		if(onSwitch)
 		{
 			onSwitch = false;
+			oldPart = part;
 			animation.Play ("PullTire");
 			FR_wheel.animation.Play ("FR_wheel1");
 			handProp.renderer.enabled = false;
@@ -143,6 +143,8 @@ public class fwAnimation : MonoBehaviour
 			yield break;
 		if(onSwitch)
 		{
+			onSwitch = false;
+			oldPart = part;
 			Parent.animation.Play ("fwStep2");
 			animation.Play ("RunWwrench");
 			
@@ -151,7 +153,6 @@ public class fwAnimation : MonoBehaviour
 			animation.CrossFade ("IdleWwrench",.3f);
 			yield return new WaitForSeconds(.1f); 
 			animation.Play ("IdleWwrench");
-			onSwitch = false;	
 		}
 	}
 	
@@ -163,6 +164,7 @@ public class fwAnimation : MonoBehaviour
 		if (onSwitch)
 		{
 			onSwitch = false;
+			oldPart = part;
 			animation.Play ("PullTire");	
 			FL_wheel.animation.Play ("FL_wheel1");
 			handProp.renderer.enabled = false;

@@ -7,7 +7,7 @@ public class rwAnimation : MonoBehaviour
 {
     public bool isTruck;
     public bool onSwitch;
-    public int part;
+    public int part, oldPart;
     public float step1L;
 
     public GameplayController GameplayController;
@@ -68,7 +68,7 @@ public class rwAnimation : MonoBehaviour
 				Wrench();
 			if (part == 3)
 			{
-				onSwitch = true;
+				if (part > oldPart) onSwitch = true;
 				StartCoroutine(part3());
 			}
 			if (part == 4)
@@ -83,7 +83,7 @@ public class rwAnimation : MonoBehaviour
 				Wrench();
 			if (part == 8)
 			{
-				onSwitch = true;
+				if (part > oldPart) onSwitch = true;
 				StartCoroutine(part8());
 			}
 			if (part == 9)
@@ -134,6 +134,7 @@ public class rwAnimation : MonoBehaviour
         if (onSwitch)
         {
             onSwitch = false;
+            oldPart = part;
             animation.Play("PullTire");
             if (!isTruck)
                 RR_wheel.animation.Play("RR_wheel1");
@@ -152,6 +153,7 @@ public class rwAnimation : MonoBehaviour
             yield break;
         if (onSwitch)
         {
+            onSwitch = false;
             if (!isTruck)
                 Parent.animation.Play("rwStep2");
             else
@@ -165,8 +167,6 @@ public class rwAnimation : MonoBehaviour
 			yield return new WaitForSeconds(.1f);
             
 			animation.Play("IdleWwrench");
-            
-			onSwitch = false;
         }
     }
 
@@ -178,6 +178,7 @@ public class rwAnimation : MonoBehaviour
         if (onSwitch)
         {
             onSwitch = false;
+            oldPart = part;
             animation.Play("PullTire");
             if (!isTruck)
                 RL_wheel.animation.Play("Default");

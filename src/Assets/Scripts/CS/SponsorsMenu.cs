@@ -104,6 +104,7 @@ public class SponsorsMenu : MonoBehaviour
             if (imageToLoadPath.error != null)
             {
                 hasScheme[schIndex] = false;
+                Destroy(tex);
             }
             else
             {
@@ -112,10 +113,11 @@ public class SponsorsMenu : MonoBehaviour
 
                 scheme = tex;
                 schemePlane.renderer.enabled = true;
-                imageToLoadPath.Dispose();
-                imageToLoadPath = null;
             }
+            imageToLoadPath.Dispose();
+            imageToLoadPath = null;
 
+            Destroy(schemeMaterial.mainTexture);
             schemeMaterial.mainTexture = scheme;
         }
         else
